@@ -1,0 +1,10 @@
+namespace Elderel.Controller
+{
+    /// <summary>
+    /// Has no members beyond a parameterless constructor.
+    /// </summary>
+    public class ControllerItemViewChanged
+    {
+        public ControllerItemViewChanged() { }
+    }
+}

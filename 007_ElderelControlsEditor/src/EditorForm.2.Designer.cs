@@ -1,0 +1,7 @@
+namespace Elderel.Controls.Editor
+{
+    partial class EditorForm
+    {
+        
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.IO;
+using SocketLibrary;
+
+namespace SocketLibrary
+{
+    public static class SocketSend
+    {
+        public static void SendFile(string IP, string SourceFilePath,string MarkID, string AsName,string StartIndex,bool SortCon)
+        {
+            if (!File.Exists(SourceFilePath))
+            {
+
+                Log log = new Log();
+                log.WriteLog("文件不存在：" + SourceFilePath + "发送失败！");
+                return;
+            }
+        }
+
+        public static void SendOrder( string IP, string Order, string TaskId)
+        { 
+            foreach (SocketInfo s in ClientList.RemoteClients)
+            {
+
+                if (s.client.Client.RemoteEndPoint.ToString().IndexOf(IP) != -1)
+                {
+                    s.SendMessage(Order, MessageType.Order, TaskId);
+                    break;
+                }
+            }
+        }
+    }
+}
