@@ -12,5 +12,7 @@ namespace SocketLibrary
         Message = 0,
         Order = 1,
         Reply = 2,
+        SendList = 3,
+        SingleOrder = 4,
     }
 }

@@ -22,7 +22,6 @@ namespace SocketLibrary
         private byte[] Full;                        // 全包数据
         private byte[] All;                        // 全包数据
 
-        public delegate void ReceiverProgressHandler(long CurrentLen, long FileLen);
         public event ReceiverProgressHandler OnProgress                     // 接收进度信息
         {
             add
@@ -35,7 +34,6 @@ namespace SocketLibrary
             }
         }
 
-        public delegate void SendReplyHandler(string AsName);
         public event SendReplyHandler OnSendReplyEnd                     // 完成文件发送时通知主线程
         {
             add
@@ -49,7 +47,6 @@ namespace SocketLibrary
         }
 
 
-        public delegate void ReceiverReplyHandler(string AsName);
         public event ReceiverReplyHandler OnReceiverReplyEnd                // 完成回复接收时通知主线程
         {
             add
@@ -62,7 +59,6 @@ namespace SocketLibrary
             }
         }
 
-        public delegate void ReceiverMessageHandler(string Message, string ip, string Port);
         public event ReceiverMessageHandler OnReceiverMessageEnd                // 完成消息接收时通知主线程
         {
             add
@@ -75,7 +71,6 @@ namespace SocketLibrary
             }
         }
 
-        public delegate void ReceiverOrderHandler(string Order);
         public event ReceiverOrderHandler OnReceiverOrderEnd
         {
             add
@@ -88,7 +83,6 @@ namespace SocketLibrary
             }
         }
 
-        public delegate void ReceiverFileHandler(ArrayList FileNames, string AsName, string MarkId);
         public event ReceiverFileHandler OnReceiverFileEnd                // 完成文件接收时通知主线程
         {
             add
@@ -232,6 +226,7 @@ namespace SocketLibrary
         {
             FileStream fs = null;
             int CurrentNum = 0;
+            byte[] buffer;                          // 发送数据块，不可占用接收缓存
             try
             {
                 #region 某个文件发送失败不影响其他文件发送
@@ -648,6 +643,8 @@ namespace SocketLibrary
 
             while (true)
             {
+                //包头(长度)不完整，继续等待接收
+                if (Full.Length < 4) { Temp = Full; Full = null; break; }
                 using (MemoryStream sends1 = new MemoryStream(Full))
                 {
                     BinaryReader br = new BinaryReader(sends1);

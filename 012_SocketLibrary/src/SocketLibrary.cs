@@ -7,7 +7,7 @@ using System.Diagnostics;
 namespace SocketLibrary
 {
     /// <summary>
-    /// Values are set explicitly from 0 to 32 with no gaps. Keep existing numbers unchanged and add
+    /// Values are set explicitly from 0 to 37 with no gaps. Keep existing numbers unchanged and add
     /// new orders at the end, since a value sent by one side must map to the same member on the
     /// other.
     /// </summary>
@@ -45,7 +45,12 @@ namespace SocketLibrary
         UpDataPlayerBandWidth=29,
         UpDataPlayersDataSourceInfo=30,
         UpdateServerInfo=31,
-        UpdatePlayer=32
+        UpdatePlayer=32,
+        SendReceive=33,
+        CloseConnect=34,
+        Delete=35,
+        Image=36,
+        GetResource=37
     }
 
     public delegate void ReceiverMessageHandler(string ReceiverMessage, string RemoteIP, string RemotePort);

@@ -2,7 +2,11 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Transactions;
-using System.Data.SQLite;
+using SQLiteConnection = Mono.Data.Sqlite.SqliteConnection;
+using SQLiteCommand = Mono.Data.Sqlite.SqliteCommand;
+using SQLiteDataAdapter = Mono.Data.Sqlite.SqliteDataAdapter;
+using SQLiteParameter = Mono.Data.Sqlite.SqliteParameter;
+using SQLiteCommandBuilder = Mono.Data.Sqlite.SqliteCommandBuilder;
 using System.Data;
 
 namespace Elderel.SqliteData
@@ -23,9 +27,9 @@ namespace Elderel.SqliteData
             // application's data folder.
             if (string.IsNullOrEmpty(connStr) || string.IsNullOrEmpty(connStr.Trim()))
             {
-                // BaseDirectory ends with a separator, so the path becomes, for example,
-                // C:\App\data\DataBase.db3.
-                this.connStr = string.Format("Data Source={0}data\\DataBase.db3;New=False;Compress=True;Synchronous=Off;UTF8Encoding=True;Version=3", AppDomain.CurrentDomain.BaseDirectory);
+                // The path is joined with the platform's separator, for example
+                // C:\App\data\DataBase.db3, since native SQLite opens it as given.
+                this.connStr = string.Format("Data Source={0};New=False;Compress=True;Synchronous=Off;UTF8Encoding=True;Version=3", System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "DataBase.db3"));
             }
         }
 
