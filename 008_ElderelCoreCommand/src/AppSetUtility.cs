@@ -135,9 +135,10 @@ namespace Elderel.Core.Command
                     //remove node
                     if (value == null)
                     {
-                        // This removes the node, but execution still goes on to encrypt the null
-                        // value and write it onto the detached node before saving.
+                        // A null value removes the node and saves; there is nothing to encrypt.
                         thisNode.ParentNode.RemoveChild(thisNode);
+                        doc.Save(configFile);
+                        return;
                     }
                 }
 

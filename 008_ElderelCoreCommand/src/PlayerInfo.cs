@@ -12,7 +12,7 @@ namespace Elderel.Core.Command
 {
     public class PlayerInfo : CommandBase
     {
-        public SqliteAccessBlock Sqlite = SqliteAccessBlock.CreateBlock(String.Format("data source={0}data\\DataBase.db3", AppDomain.CurrentDomain.BaseDirectory));
+        public SqliteAccessBlock Sqlite = SqliteAccessBlock.CreateBlock("");
         public static PlayerInfo _playerInfo = null;
         private static DataTable fPlayerMonitorInfo;
         private string fPlayerId = ""; 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Elderel.SqliteData;
 using System.Data.Common;
-using Elderel.Core.EBObject;
 using Elderel.ResourceLib;
 using Elderel.Core.Command.Codes;
 

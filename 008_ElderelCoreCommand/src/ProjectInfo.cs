@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Elderel.Core.Command.Codes;
 using Elderel.ResourceLib;
 using Elderel.SqliteData;
-using Elderel.ResourceLib.Helpers;
 using System.IO;
 
 namespace Elderel.Core.Command

@@ -1,6 +1,4 @@
 using Elderel.ResourceLib;
-using Elderel.SocketLibrary;
-using Elderel.SocketLibrary.Packs;
 
 namespace Elderel.Core.Command
 {

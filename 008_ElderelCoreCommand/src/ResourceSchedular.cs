@@ -1,7 +1,6 @@
 using System;
 using Elderel.SqliteData;
 using System.Data;
-using ImageProcessing;
 using System.Text.RegularExpressions;
 
 namespace Elderel.Core.Command

@@ -65,9 +65,9 @@ namespace Elderel.Core.Command
                 int iPort = Convert.ToInt32(ArrayListWeb[1]);
                 string playerID = ArrayListWeb[2].ToString();
                 // Sets the UI culture from the "Language" setting on the current thread, which may
-                // be a pool thread. A null or unknown value throws here and drops into the catch
-                // before anything is sent.
-                System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(AppSetUtility.Instance().GetValue("Language"));
+                // be a pool thread. A missing or unknown value gives zh-CN, as Global.GetLanguage
+                // does.
+                System.Threading.Thread.CurrentThread.CurrentUICulture = Global.Instance.GetLanguage();
                 // Loopback targets use the constructor that also takes a local address. Every
                 // other IP uses the constructor without one.
                 if (playerIp == "127.0.0.1")
@@ -189,7 +189,7 @@ namespace Elderel.Core.Command
         {
             try
             {
-                System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(AppSetUtility.Instance().GetValue("Language"));
+                System.Threading.Thread.CurrentThread.CurrentUICulture = Global.Instance.GetLanguage();
                 // Creates a client only when the shared one is missing. A later call aimed at a
                 // different player reuses the existing client and its connection.
                 if (myClient == null || myClient.Client == null)
@@ -264,7 +264,7 @@ namespace Elderel.Core.Command
         {
             try
             {
-                System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(AppSetUtility.Instance().GetValue("Language"));
+                System.Threading.Thread.CurrentThread.CurrentUICulture = Global.Instance.GetLanguage();
                 if (myClient == null || myClient.Client == null)
                 {
                     // Loopback wins over serverIp. A null or empty serverIp falls back to the

@@ -3,10 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using Common;
-using Elderel.Models;
 using Elderel.SqliteData;
-using Elderel.SqliteData.SqliteModels;
 using SocketLibrary;
 using Elderel.Core.Facade;
 
@@ -200,7 +197,7 @@ namespace Elderel.Core.Command
                         // The OtherData value is taken from the "CustomerCity" key.
                         string UpDateOherDataStr = Request["CustomerCity"].ToString();
                         taskCreate.AddParam("OtherData", UpDateOherDataStr);
-                        taskCreate.Create(playerId.ToString(), PlayerType, OrderType.UpdateOherData, 30);
+                        taskCreate.Create(playerId.ToString(), PlayerType, OrderType.UpDateOherData, 30);
                         break;
                     case "UpdateServerTag":
                         taskCreate.AddParam("ServerTag", Request["ServerTag"].ToString());  //命令标识 

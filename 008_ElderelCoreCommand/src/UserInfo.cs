@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using Elderel.SqliteData;
-using Elderel.Security.Serialization;
 using System.Security.Cryptography;
 
 namespace Elderel.Core.Command

@@ -1,7 +1,5 @@
 using agsXMPP;
 using agsXMPP.protocol.client;
-using agsXMPP.protocol.x.muc;
-using System.Windows.Forms;
 
 namespace Elderel.Core.Command
 {
@@ -44,6 +42,8 @@ namespace Elderel.Core.Command
         #region 构造器
         public xmppClient()
         {
+            // A task ID raised by SendTask goes to the XMPP server as a chat message.
+            sendTaskID += Send;
             Start();
         }
         #endregion

@@ -472,8 +472,15 @@ namespace UpdateLibrary
         {
             if (e.Button == MouseButtons.Left)
             {
-                Util.ReleaseCapture();
-                Util.SendMessage(this.Handle.ToInt32(), 0x0112, 0xF010 + 0x0002, 0);
+                try
+                {
+                    Util.ReleaseCapture();
+                    Util.SendMessage(this.Handle.ToInt32(), 0x0112, 0xF010 + 0x0002, 0);
+                }
+                catch (TypeLoadException)
+                {
+                    //没有 user32 时（如 Mono 下）窗体不能拖动
+                }
             }
         }
 

@@ -1,6 +1,7 @@
 // The project's string and image resources, in the form of ResX-generated accessors.
 // The texts are the default (zh-CHS) UI texts. The original images are missing, so every
-// image is a blank transparent placeholder and the icon is a blank icon, both built in code.
+// image is a blank placeholder (plain light grey, since Mono paints a transparent background
+// image black) and the icon is a blank icon, both built in code.
 using System.Drawing;
 using System.IO;
 
@@ -8,7 +9,15 @@ namespace Elderel.ResourceLib
 {
     public static class Resource
     {
-        private static Bitmap Blank() => new Bitmap(16, 16);
+        private static Bitmap Blank()
+        {
+            Bitmap b = new Bitmap(16, 16);
+            using (Graphics g = Graphics.FromImage(b))
+            {
+                g.Clear(Color.WhiteSmoke);
+            }
+            return b;
+        }
 
         // A 16x16, 32-bit .ico with one fully transparent image, read back through Icon(Stream).
         private static Icon BlankIcon()

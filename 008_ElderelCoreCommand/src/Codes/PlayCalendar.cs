@@ -1,10 +1,7 @@
 using System;
 using System.Data;
 using Elderel.SqliteData;
-using Elderel.Core.Facade.Command;
 using Elderel.Core.Facade;
-using Elderel.Core.Facade.Commom;
-using Elderel.SocketLibrary.SMDP;
 namespace Elderel.Core.Command.Codes
 {
     public static class PlayCalendar

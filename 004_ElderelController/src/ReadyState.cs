@@ -1,0 +1,14 @@
+namespace Elderel.Controller
+{
+    /// <summary>
+    /// 文档加载状态
+    /// </summary>
+    public enum ReadyState
+    {
+        Uninitialized,
+        Loading,
+        Loaded,
+        Interactive,
+        Complete
+    }
+}
