@@ -556,7 +556,7 @@ namespace DrawEditTemplate
                 {
                     // The panel's mouse capture is released first so the system can take over the
                     // drag.
-                    OrdonnanceForm.ReleaseCapture();
+                    try { OrdonnanceForm.ReleaseCapture(); } catch (EntryPointNotFoundException) { } // Mono's user32 map lacks it; its SendMessage does nothing
                     // SC_MOVE plus HTCAPTION (0xF012) makes the system move the borderless form as
                     // if its caption were dragged.
                     OrdonnanceForm.SendMessage(this.Handle, OrdonnanceForm.WM_SYSCOMMAND, OrdonnanceForm.SC_MOVE + OrdonnanceForm.HTCAPTION, 0);

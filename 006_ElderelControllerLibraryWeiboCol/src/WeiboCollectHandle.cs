@@ -126,12 +126,12 @@ namespace Elderel.ControllerLibrary.WeiboCollect
             ConfigHandle.SUser[] su = ConfigHandle.SUser.ExistSUser();
             List<ConfigHandle.STopic> topics = new List<ConfigHandle.STopic>();
             List<ConfigHandle.SUser> users = new List<ConfigHandle.SUser>();
-            foreach (var item in st)
+            foreach (var item in st ?? new ConfigHandle.STopic[0])
             {
                 if (!(string.IsNullOrEmpty(item.Content) || string.IsNullOrEmpty(item.Weibo)))
                     topics.Add(item);
             }
-            foreach (var item in su)
+            foreach (var item in su ?? new ConfigHandle.SUser[0])
             {
                 if (!(string.IsNullOrEmpty(item.Key) || string.IsNullOrEmpty(item.keyValue)))
                     users.Add(item);

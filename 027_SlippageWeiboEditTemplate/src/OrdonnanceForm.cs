@@ -273,7 +273,7 @@ namespace SlippageWeiboEditTemplate
             {
                 // The panel holds mouse capture after the press; it must be released first so the
                 // system move loop can take the mouse.
-                ReleaseCapture();
+                try { ReleaseCapture(); } catch (EntryPointNotFoundException) { } // Mono's user32 map lacks it; its SendMessage does nothing
                 // The form has no border, so sending SC_MOVE + HTCAPTION (0xF012) through
                 // WM_SYSCOMMAND makes Windows run its own drag loop, as if the caption were
                 // grabbed.

@@ -4,6 +4,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -20,8 +21,9 @@ namespace Elderel.ManageCollect
         {
             InitializeComponent();
             this.InitNotify();
-            // DoTask runs here on a pool thread, so EnabledInvokeValue has to marshal control
-            // changes back to the UI thread.
+            // DoTask runs here on a pool thread and marshals itself back to the UI thread, which
+            // needs the handle made first, on this thread.
+            this.CreateHandle();
             ThreadPool.QueueUserWorkItem(DoTask);
         }
 
@@ -37,8 +39,8 @@ namespace Elderel.ManageCollect
         #endregion
         private void ManageCollectMain_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Closing only hides the form to the tray unless Exit was chosen.
-            if (!_exit)
+            // Closing only hides the form to the tray unless Exit was chosen or there is no tray.
+            if (!_exit && TrayAvailable())
             {
                 e.Cancel = true;
                 this.Hide();
@@ -84,6 +86,11 @@ namespace Elderel.ManageCollect
         /// <param name="obj"></param>
         public void DoTask(Object obj)
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new WaitCallback(DoTask), obj);
+                return;
+            }
             // Start and the interval box stay disabled even when offline, until Stop is pressed.
             this.EnabledInvokeValue(false);
             bool isConnected = ConfigHandle.Initializer().ConnectedToWeb();
@@ -197,7 +204,7 @@ namespace Elderel.ManageCollect
         /// <summary>
         /// The database file sits in data\DataBase.db3, one level above the application directory.
         /// </summary>
-        private static string _DataPath = string.Format("Data Source={0};New=False;Compress=True;Synchronous=Off;UTF8Encoding=True;Version=3", Path.Combine(new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Parent.FullName, "data\\DataBase.db3"));
+        private static string _DataPath = string.Format("Data Source={0};New=False;Compress=True;Synchronous=Off;UTF8Encoding=True;Version=3", Path.Combine(new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Parent.FullName, "data", "DataBase.db3"));
         #endregion
 
         #region 后台常驻
@@ -250,14 +257,38 @@ namespace Elderel.ManageCollect
         private void ManageCollectMain_Shown(object sender, EventArgs e)
         {
             // The first Shown hides the form, so the app starts in the tray. VisibleChanged then
-            // shows the tray icon.
-            if (_First_Open)
+            // shows the tray icon. Without a tray the form stays open.
+            if (_First_Open && TrayAvailable())
             {
                 this.Hide();
                 _First_Open = false;
             }
         }
 
+        /// <summary>
+        /// Windows always has a tray; under X11 there is one only while a program owns the
+        /// _NET_SYSTEM_TRAY_S0 selection, which a bare Xvfb lacks.
+        /// </summary>
+        private static bool TrayAvailable()
+        {
+            if (Environment.OSVersion.Platform != PlatformID.Unix) return true;
+            try
+            {
+                IntPtr display = XOpenDisplay(IntPtr.Zero);
+                if (display == IntPtr.Zero) return false;
+                bool owned = XGetSelectionOwner(display, XInternAtom(display, "_NET_SYSTEM_TRAY_S0", false)) != IntPtr.Zero;
+                XCloseDisplay(display);
+                return owned;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+        [DllImport("libX11")] private static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11")] private static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
+        [DllImport("libX11")] private static extern IntPtr XGetSelectionOwner(IntPtr display, IntPtr atom);
+        [DllImport("libX11")] private static extern int XCloseDisplay(IntPtr display);
         #endregion
     }
 }
