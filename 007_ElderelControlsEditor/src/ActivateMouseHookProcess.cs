@@ -187,9 +187,24 @@ namespace Elderel.Controls.Editor
                 Codes = WH_Codes.WH_MOUSE,
                 Instrance = IntPtr.Zero,
                 Processer = this,
-                ThreadID = GetCurrentThreadId()
+                ThreadID = CurrentThreadId()
             });
             return handler;
+        }
+
+        /// <summary>
+        /// kernel32 is absent under Mono; the thread id then comes from the runtime.
+        /// </summary>
+        private static int CurrentThreadId()
+        {
+            try
+            {
+                return GetCurrentThreadId();
+            }
+            catch (DllNotFoundException)
+            {
+                return AppDomain.GetCurrentThreadId();
+            }
         }
         #endregion
 

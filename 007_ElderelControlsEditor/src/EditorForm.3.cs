@@ -842,12 +842,21 @@ namespace Elderel.Controls.Editor
                 _Zoom = zoom;
 
                 object o = zoom;
-                IWebBrowser2 iorder = webBrowser.ActiveXInstance as IWebBrowser2;
+                IWebBrowser2 iorder = null;
+                try
+                {
+                    iorder = webBrowser.ActiveXInstance as IWebBrowser2;
+                }
+                catch (NotSupportedException)
+                {
+                    // No ActiveX browser (Mono): only the control is resized.
+                }
                 object obj2 = IntPtr.Zero;
 
                 // Optical zoom scales the page content, and SetScreen then resizes the control to
                 // match.
-                iorder.ExecWB(OLECMDID.OLECMDID_OPTICAL_ZOOM, OLECMDEXECOPT.OLECMDEXECOPT_DONTPROMPTUSER, ref o, ref obj2);
+                if (iorder != null)
+                    iorder.ExecWB(OLECMDID.OLECMDID_OPTICAL_ZOOM, OLECMDEXECOPT.OLECMDEXECOPT_DONTPROMPTUSER, ref o, ref obj2);
                 this.SetScreen(zoom);
             }
 

@@ -15,19 +15,12 @@ using Elderel.Core.Facade;
 using Elderel.ResourceLib;
 using System.Drawing.Imaging;
 using System.Diagnostics;
-using ToolControl.SkinControl;
-using Elderel.EbWebBuilder.MaterialCenter;
-using Elderel.EbWebBuilder.Components;
 using mshtml;
 
 namespace Elderel.Controls.Editor
 {
     public partial class EditorForm : Form
     {
-        #region Const Variable
-        private delegate void ChangedContentHandler(int i);
-        #endregion
-
         #region 显示章节
         /// <summary>
         /// 添加章节
@@ -256,8 +249,9 @@ namespace Elderel.Controls.Editor
         /// <returns></returns>
         public bool SaveScene()
         {
-            // Without a loaded document body, nothing is written and the method returns false.
-            if (this.Document == null || this.Document.Body == null)
+            // Without a loaded document body, nothing is written and the method returns false,
+            // unless the browser has no engine at all.
+            if ((this.Document == null || this.Document.Body == null) && !NoBrowserEngine)
                 return false;
 
             #region 绑定头部信息
@@ -379,7 +373,8 @@ namespace Elderel.Controls.Editor
                 catch
                 {
                 }
-                var sw = new StreamWriter(realpath, false, Encoding.UTF8);
+                // Without a browser engine there is no page text, so the page file is left as it is.
+                var sw = NoBrowserEngine ? new StreamWriter(Stream.Null) : new StreamWriter(realpath, false, Encoding.UTF8);
                 using (sw)
                 {
                     #region 清除水印
@@ -400,10 +395,13 @@ namespace Elderel.Controls.Editor
 
                     #endregion
 
-                    this.Document.Title = _CurrentScene.SceneName;
+                    if (this.Document != null)
+                    {
+                        this.Document.Title = _CurrentScene.SceneName;
 
-                    // The declared charset matches the UTF-8 encoding of the writer.
-                    DomDocument.charset = "utf-8";
+                        // The declared charset matches the UTF-8 encoding of the writer.
+                        DomDocument.charset = "utf-8";
+                    }
                     string s = "";
 
                     ArrayList fileNames = new ArrayList();
@@ -670,7 +668,7 @@ namespace Elderel.Controls.Editor
 
                         //保存记录到网站
                         RecordForWeb recordforweb = new RecordForWeb();
-                        recordforweb.InsertRecord(AppSetUtility.Instance().GetValue("ProductID").ToString(), "2", email, company, tel);
+                        recordforweb.InsertRecord(AppSetUtility.Instance().GetValue("ProductID"), "2", email, company, tel);
                         AutoGatherData.Start();
                         break;
                     case OperateState.Update:

@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
-using Elderel.Controls.Dialog;
 using Elderel.Core.Command;
 using Elderel.Controller;
 using Elderel.ResourceLib;
@@ -693,12 +692,12 @@ namespace Elderel.Controls.Editor
 
         /// <summary>
         /// Returns true when the scene needs no save or SaveScene succeeded. Returns false when
-        /// there is no document, when the user declines, or when SaveScene fails. With _ShowSave
-        /// off, it saves without asking.
+        /// there is no document while the browser has an engine, when the user declines, or when
+        /// SaveScene fails. With _ShowSave off, it saves without asking.
         /// </summary>
         public bool SaveDispose()
         {
-            if(Document == null || Document.Body == null)
+            if((Document == null || Document.Body == null) && !NoBrowserEngine)
             {
                 return false;
             }
@@ -914,6 +913,8 @@ namespace Elderel.Controls.Editor
             fKeyboardHook.KeyPress += new KeyboardHook.KeyPressEventHandler(KeyboardHook_KeyPress);
             // Unsubscribes itself so this setup runs only once.
             Load -= new EventHandler(EditorForm_Load);
+            // Mono keeps the layout the plug-in buttons got before the form took the screen size.
+            toolStrip2.PerformLayout();
             SetScreen();
             BindResolution();
 

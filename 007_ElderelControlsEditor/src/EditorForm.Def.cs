@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using mshtml;
 using Elderel.Controller;
-using Microsoft.SmartWebEditor;
 namespace Elderel.Controls.Editor
 {
     public partial class EditorForm : Form

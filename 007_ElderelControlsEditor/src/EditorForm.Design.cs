@@ -16,13 +16,13 @@ namespace Elderel.Controls.Editor
         }
 
         #region 更改模板事件
-        public event EventHandler TemplateClick;
+        public event EventHandler TemplateClick { add { _TemplateClicked += value; } remove { _TemplateClicked -= value; } }
         #endregion
         #region 显示场景编辑器控制面板
-        public event EventHandler ViewClick;
+        public event EventHandler ViewClick { add { _PreviewClicked += value; } remove { _PreviewClicked -= value; } }
         #endregion
         #region 发布事件
-        public event EventHandler PublishClick;
+        public event EventHandler PublishClick { add { _PublishClicked += value; } remove { _PublishClicked -= value; } }
         #endregion
 
         /// <summary>
@@ -44,13 +44,13 @@ namespace Elderel.Controls.Editor
         }
 
         /// <summary>
-        /// Raised after content edits. Callers invoke it directly.
-        /// </summary>
-        public delegate void ChangedContentHandler();
-        /// <summary>
         /// 内容改变
         /// </summary>
         public event ChangedContentHandler changedContent;
+        /// <summary>
+        /// 编辑器关闭时通知打开它的窗口：项目ID、场景是否改变
+        /// </summary>
+        public event ChangedContentHandler SaveEditingFormCallBack;
 
         private bool isChangedScene = false;
     }

@@ -1,21 +1,15 @@
 using System;
 using System.Collections.Generic;
 using Elderel.Controller;
-using Elderel.Controls.Editor.Basis;
 using System.IO;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using Elderel.ResourceLib;
-using Elderel.Controls.Editor.Libs;
 using mshtml;
 using System.Drawing;
-using Core;
 using Elderel.Core.Facade;
-using Microsoft.SmartWebEditor;
 using Elderel.Core;
 using Elderel.Core.Command;
-using CNN.SwfToImg;
-using Elderel.Controller.EditorMenu.Filter;
 
 namespace Elderel.Controls.Editor
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using Elderel.Controller;
-using CNN.SwfToImg;
 
 namespace Elderel.Controls.Editor
 {

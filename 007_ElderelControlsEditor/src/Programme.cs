@@ -130,7 +130,8 @@ namespace Elderel.Controls.Editor
     public enum ProgrammeNature
     {
         ProjectItem,
-        MotherboardItem
+        MotherboardItem,
+        Normal
     }
 
 }

@@ -376,6 +376,7 @@ namespace Elderel.ResourceLib
         public static string wdTextInput => "文本输入";
         public static string wdThursday => "星期四";
         public static string wdTime => "时间";
+        public static string wdTimeZone => "时区：";
         public static string wdTips => "提示";
         public static string wdTitle => "标题";
         public static string wdTitleAndDisc => "标题和描述";

@@ -93,7 +93,7 @@ namespace Elderel.Tests.Controller
             plugin.SetCurrentTarget(CirculatesTarget.ETarget.FIELD_SINGLE | CirculatesTarget.ETarget.Text);
             Assert.False(plugin.OjbectEnabled());
             plugin.SetCurrentTarget(CirculatesTarget.ETarget.MaterialProject);
-            Assert.False(plugin.OjbectEnabled());
+            Assert.True(plugin.OjbectEnabled());
 
             BaseController plain = new InternalPlugin();
             plain.SetCurrentTarget(CirculatesTarget.ETarget.MaterialProject | CirculatesTarget.ETarget.建筑块);
