@@ -90,7 +90,7 @@ namespace Elderel.controllerLibrary
             foreach (ListItem<string, string> item in this.lstbxOrder.Items)
             {
                 tempFileName = item.Value;
-                if (!Elderel.Core.Command.Tools.Instance().CheckString(tempFileName))
+                if (Elderel.Core.Command.Tools.Instance().CheckString(Path.GetFileNameWithoutExtension(tempFileName)))
                 {
                     // One bad name aborts the whole submit, and the dialog stays open.
                     MessageBox.Show("1028: "+Resource.tipsFileNameContainSC);

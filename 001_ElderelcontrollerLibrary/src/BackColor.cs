@@ -37,7 +37,7 @@ namespace Elderel.controllerLibrary
         {
             // The picker opens on the document's current background colour, so the user starts
             // from the existing value.
-            Color color = DocUtil.GetBackColor(this.Document);
+            System.Drawing.Color color = DocUtil.GetBackColor(this.Document);
 
             // The colour is written back only when the dialog is confirmed; cancelling leaves the
             // document unchanged.

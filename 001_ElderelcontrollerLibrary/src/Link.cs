@@ -1,6 +1,5 @@
 using System;
 using Elderel.Controller;
-using Elderel.Controller.Component;
 using Elderel.ResourceLib;
 using mshtml;
 using System.Windows.Forms;

@@ -7,7 +7,6 @@ using System.IO;
 using System.Reflection;
 using Elderel.Core.Command;
 using System.Data;
-using ImageListViewServer;
 using Elderel.Controller;
 using Manina.Windows.Forms;
 using Elderel.Core.Model;

@@ -7,6 +7,7 @@ using System.Data;
 using Elderel.ResourceLib;
 using System.Drawing;
 using Manina.Windows.Forms;
+using View = Manina.Windows.Forms.View;
 using Elderel.Controller;
 
 namespace Elderel.controllerLibrary

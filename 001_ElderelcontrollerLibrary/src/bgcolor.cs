@@ -18,7 +18,7 @@ namespace Elderel.controllerLibrary
         protected override void ClickInsert()
         {
             // The current background seeds the dialog so it opens on the existing colour.
-            Color cl = DocUtil.GetBackgroundColor(this.Document);
+            System.Drawing.Color cl = DocUtil.GetBackgroundColor(this.Document);
             // The colour is only written when the dialog reports true; cancelling leaves the
             // background unchanged.
             if (DocUtil.ShowColorDialog(ref cl))

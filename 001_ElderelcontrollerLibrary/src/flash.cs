@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using Elderel.Controller;
-using Elderel.Controller.Component;
 using Elderel.ResourceLib;
 using System.Windows.Forms;
 using System.Threading;

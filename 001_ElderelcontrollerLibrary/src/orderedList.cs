@@ -1,6 +1,5 @@
 using Elderel.ResourceLib;
 using Elderel.Controller;
-using Elderel.Controller.Component;
 
 namespace Elderel.controllerLibrary
 {

@@ -215,7 +215,7 @@ namespace Elderel.controllerLibrary
             string sFontName = "Arial";
             // The colour is read before BindInfo runs. BindInfo then resets it to white for styles
             // 3–5 and black for styles 1–2.
-            Color color = ColorTextBox.BackColor;
+            System.Drawing.Color color = ColorTextBox.BackColor;
             float faSize = 9;
             FontStyle fStyle = FontStyle.Regular;
             if (fontComboBox.SelectedIndex != 0)
@@ -298,8 +298,8 @@ namespace Elderel.controllerLibrary
                     // If the selection changes, this fires fontSizeComboBox_TextChanged, which
                     // resets the font to 24 and refreshes the preview.
                     fontSizeComboBox.SelectedIndex = 0;
-                    ColorTextBox.BackColor = Color.White;
-                    styleLabel1.ForeColor = Color.White;
+                    ColorTextBox.BackColor = System.Drawing.Color.White;
+                    styleLabel1.ForeColor = System.Drawing.Color.White;
                     ShowTime();
                     break;
                 case "4":
@@ -307,21 +307,21 @@ namespace Elderel.controllerLibrary
                     panelpic.Width = 125;
                     panelpic.Height = 140;
                     fontSizeComboBox.SelectedIndex = 0;
-                    ColorTextBox.BackColor = Color.White;
-                    styleLabel1.ForeColor = Color.White;
+                    ColorTextBox.BackColor = System.Drawing.Color.White;
+                    styleLabel1.ForeColor = System.Drawing.Color.White;
                     break;
                 case "5":
                     panelpic.Left = 140;
                     panelpic.Width = 125;
                     panelpic.Height = 140;
                     fontSizeComboBox.SelectedIndex = 0;
-                    ColorTextBox.BackColor = Color.White;
-                    styleLabel1.ForeColor = Color.White;
+                    ColorTextBox.BackColor = System.Drawing.Color.White;
+                    styleLabel1.ForeColor = System.Drawing.Color.White;
                     break;
                 default:
-                    ColorTextBox.BackColor = Color.Black;
-                    styleLabel1.ForeColor = Color.Black;
-                    styleLabel2.ForeColor = Color.Black;
+                    ColorTextBox.BackColor = System.Drawing.Color.Black;
+                    styleLabel1.ForeColor = System.Drawing.Color.Black;
+                    styleLabel2.ForeColor = System.Drawing.Color.Black;
                     break;
             }
         }
@@ -394,9 +394,10 @@ namespace Elderel.controllerLibrary
                 + @"</li><li style=""font-family:Arial Black;  margin:-20,0,0,0;text-align:left; " + styleStr.Split('$')[3] + @""">" + day
                 + @"</li><li style=""text-align:center;margin:-15,0,0,0; "">" + DateTime.Now.Year.ToString() + "&nbsp;" + month + "</li></div>");
             sb.Append("</div>");
-            // This needs the page from SetupBrowser to be loaded, because Document and Body are
-            // read without a null check.
-            webShow.Document.Body.InnerHtml = sb.ToString();
+            // The preview is written only once the page from SetupBrowser is loaded; without a
+            // browser engine (Mono) there is no document and the preview stays empty.
+            if (webShow.Document != null && webShow.Document.Body != null)
+                webShow.Document.Body.InnerHtml = sb.ToString();
         }
         #endregion
         /// <summary>

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Elderel.ResourceLib;
 using Elderel.Controller;
 using Elderel.Core.Command;
+using ComboBox = System.Windows.Forms.ComboBox;
 
 namespace Elderel.controllerLibrary
 {

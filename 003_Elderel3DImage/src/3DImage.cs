@@ -136,14 +136,17 @@ namespace Elderel._3DImage
                     fi.CopyTo(tempPath + "\\gallery_1\\res\\" + imgPath, true);
                     System.Threading.Thread.Sleep(100);
 
-                    Image imgFile = Image.FromFile(imgs[i]);
+                    // Read and written through managed file calls: under Mono the GDI+ file
+                    // calls take the path as it is, without MONO_IOMAP's backslash mapping.
+                    Image imgFile = Image.FromStream(new MemoryStream(File.ReadAllBytes(imgs[i])));
                     // The thumbnail is one fifth of the original on each side, so an 800x600
                     // picture gives 160x120. The starting 160 values are always overwritten here.
                     zw = imgFile.Width / 5;
                     zh = imgFile.Height / 5;
                     Image newImg = ToolControl.ImageControl.Instance().CopyScalingImage(imgFile, new System.Drawing.Size(zw,zh), ToolControl.EImageScalingPattern.Digest);
                     // The "thumb_" prefix must match the thumb path written into items.xml.
-                    newImg.Save(tempPath + "\\gallery_1\\res\\thumb_" + imgPath);
+                    using (FileStream thumbFile = File.Create(tempPath + "\\gallery_1\\res\\thumb_" + imgPath))
+                        newImg.Save(thumbFile, System.Drawing.Imaging.ImageFormat.Png);
                     System.Threading.Thread.Sleep(100);
                     fi = null;
                     imgFile = null;

@@ -7,10 +7,8 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using BBSUtility;
 using mshtml;
-using BrarolinAssembly.Controller;
-using CC;
+using Elderel.Core.Command;
 using Elderel.ResourceLib;
 
 namespace Elderel.controllerLibrary.Rss
@@ -63,6 +61,7 @@ namespace Elderel.controllerLibrary.Rss
             //初始化URL及下拉列表绑定数据
             SearchUrl = url;
             //初始化预览按钮
+            CreateHandle(); // the preview worker's Invoke needs the window handle, even when it finishes before the dialog shows
             SetupBrowser();
 
             SetupCountComboBox();

@@ -87,7 +87,7 @@ namespace Elderel.Controls.Editor
                                 imgUrl = Application.StartupPath + @"\UserImages\" + name;
                                 if (File.Exists(imgUrl))
                                 {
-                                    Image sprire = Image.FromFile(imgUrl);
+                                    Image sprire = Image.FromFile(imgUrl.Replace('\\', Path.DirectorySeparatorChar));
                                     // Sides over 400 px are halved with integer division, and
                                     // smaller sides are kept. For example, a 1000x300 image gives
                                     // width 500 and height 300, and 801 gives 400. A missing file

@@ -619,7 +619,7 @@ namespace Elderel.Controls.Editor
 
                         Image tempimage = ToolControl.ImageControl.Instance().CopyScalingImage(webBitmap, new Size(303, 258), ToolControl.EImageScalingPattern.Proportional);
 
-                        tempimage.Save(Application.StartupPath + "\\Project\\MotherboardView\\" + _CurrentScene.SceneName + ".jpeg", ImageFormat.Jpeg);
+                        tempimage.Save((Application.StartupPath + "\\Project\\MotherboardView\\" + _CurrentScene.SceneName + ".jpeg").Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Jpeg);
                         tempimage.Dispose();
                         viewpath = "\\Project\\MotherboardView\\" + _CurrentScene.SceneName + ".jpeg";
 
@@ -768,7 +768,7 @@ namespace Elderel.Controls.Editor
                 {
                     Directory.CreateDirectory(pageImageFile);
                 }
-                watImage.Save(pageImageFile + "\\" + scenceIdx + ".jpg");
+                watImage.Save((pageImageFile + "\\" + scenceIdx + ".jpg").Replace('\\', Path.DirectorySeparatorChar));
                 watImage.Dispose();
             }
             catch
@@ -776,7 +776,7 @@ namespace Elderel.Controls.Editor
                 // If the stream cannot be read as an image, the default resource image is saved
                 // under the same name.
                 watImage = Resource._default;
-                watImage.Save(pageImageFile + "\\" + scenceIdx + ".jpg");
+                watImage.Save((pageImageFile + "\\" + scenceIdx + ".jpg").Replace('\\', Path.DirectorySeparatorChar));
                 watImage.Dispose();
             }
         }

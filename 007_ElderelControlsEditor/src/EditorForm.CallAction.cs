@@ -280,7 +280,7 @@ namespace Elderel.Controls.Editor
                     {
                         Directory.CreateDirectory(dirPath);
                     }
-                    projectImg.Save(dirPath + @"\FirstView.bmp");
+                    projectImg.Save((dirPath + @"\FirstView.bmp").Replace('\\', Path.DirectorySeparatorChar));
                     projectImg.Dispose();
                 }
             }
@@ -288,7 +288,7 @@ namespace Elderel.Controls.Editor
             {
                 // On any failure, the default resource image is written to the same path instead.
                 projectImg = Resource._default;
-                projectImg.Save(dirPath + @"\FirstView.bmp");
+                projectImg.Save((dirPath + @"\FirstView.bmp").Replace('\\', Path.DirectorySeparatorChar));
                 projectImg.Dispose();
 
             }

@@ -9,6 +9,7 @@ using System.Threading;
 using System.Globalization;
 using System.Drawing;
 using Microsoft.Win32;
+using Color = System.Drawing.Color;
 
 namespace Elderel.ExcelLibrary
 {
@@ -319,10 +320,10 @@ namespace Elderel.ExcelLibrary
         protected void CheckRegeditOffice()
         {
            RegistryKey regsitry = Registry.LocalMachine;
-           RegistryKey software = regsitry.OpenSubKey("software").OpenSubKey("Microsoft");
+           RegistryKey software = regsitry.OpenSubKey("software")?.OpenSubKey("Microsoft");
             // Selection is blocked only when an office key exists without an Excel subkey. With no
-            // office key at all, nothing is disabled.
-            if(software.OpenSubKey("office")!=null)
+            // office key at all (or no Microsoft key), nothing is disabled.
+            if(software?.OpenSubKey("office")!=null)
             {
                 if (software.OpenSubKey("office").OpenSubKey("Excel") == null)
                 {

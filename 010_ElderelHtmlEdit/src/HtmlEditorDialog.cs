@@ -334,8 +334,9 @@ namespace Elderel.HtmlEdit
         {
             // Confirming from the editor with unrendered changes first renders them.
             // wbwr_show_Navigated then calls this method again, and the texts match, so the dialog
-            // closes.
-            if (!this.IsShow && (wbwr_show.DocumentText != rtbx_edit.Text))
+            // closes. A browser that holds no document (none rendered yet, or no engine, as under
+            // Mono) is not waited for: the raw editor text is taken below.
+            if (!this.IsShow && wbwr_show.Document != null && (wbwr_show.DocumentText != rtbx_edit.Text))
             {
                 ConfirmClickEvent.SetEventArgs(sender, e);
                 wbwr_show.DocumentText = rtbx_edit.Text;

@@ -97,8 +97,11 @@ namespace Elderel.controllerLibrary.Typeset
                         int offset = 0;
                         bool use = false;
                         // The high bit of GetKeyState is set while Shift is held down. In that
-                        // case elements are packed edge to edge with no gap.
-                        bool shiftState = (GetKeyState((int)VK_SHIFT) & 0x8000) != 0;
+                        // case elements are packed edge to edge with no gap. Where user32 is
+                        // missing (Mono), the failed call counts as Shift up.
+                        bool shiftState = false;
+                        try { shiftState = (GetKeyState((int)VK_SHIFT) & 0x8000) != 0; }
+                        catch (Exception) { }
                         if (!shiftState)
                         {
                             if (ele1 != null && ele2 != null && ele1 != ele2)

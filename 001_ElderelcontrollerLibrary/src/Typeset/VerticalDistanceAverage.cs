@@ -91,8 +91,11 @@ namespace Elderel.controllerLibrary.Typeset
                         int interval = 0;
                         bool isFixedInterval = false;
                         // Virtual key 0x10 is Shift; the high bit means it is held down, which
-                        // stacks the elements with no gap.
-                        bool isTabKeyDown = ((GetKeyState(0x10) & 0x8000) != 0);
+                        // stacks the elements with no gap. Where user32 is missing (Mono), the
+                        // failed call counts as Shift up.
+                        bool isTabKeyDown = false;
+                        try { isTabKeyDown = ((GetKeyState(0x10) & 0x8000) != 0); }
+                        catch (Exception) { }
                         if (!isTabKeyDown)
                         {
                             if ((formerElem != null) && (latterElem != null) && formerElem != latterElem)

@@ -48,9 +48,9 @@ namespace Elderel.WordLibrary.Dialog
         protected void CheckRegeditOffice()
         {
             RegistryKey hkml = Registry.LocalMachine;
-            RegistryKey software = hkml.OpenSubKey("software").OpenSubKey("Microsoft");
+            RegistryKey software = hkml.OpenSubKey("software")?.OpenSubKey("Microsoft");
 
-             if (software.OpenSubKey("office") != null)
+             if (software?.OpenSubKey("office") != null)
              {
                  if (software.OpenSubKey("office").OpenSubKey("Word") == null)
                  {

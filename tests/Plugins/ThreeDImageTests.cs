@@ -1,0 +1,44 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Elderel._3DImage;
+using Elderel.Controller;
+using Xunit;
+
+namespace Elderel.Tests.Plugins
+{
+    [Collection("CoreCommand")]
+    public class ThreeDImageTests
+    {
+        [Fact]
+        public void ThreeLibraryImagesBecomeTheGalleryItemsInOrder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "3d" + Tests.CoreCommand.CoreDatabase.NewId());
+            string[] images = { Path.Combine(dir, "sea.png"), Path.Combine(dir, "hill.png"), Path.Combine(dir, "sky.png") };
+            var form = new _3DImageForm();
+            form.Show();
+            // What the resource panel hands on when three library images are picked.
+            form.txtImagesSrc.Text = string.Join("*", images);
+            Modal.Find<RadioButton>(form, "rbCustomize").Checked = true;
+            Modal.Find<Button>(form, "btnSubmit").PerformClick();
+
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+            Assert.Equal(string.Join("*", images), form.Component.FilePath);
+            Assert.Equal(DisplayMode.Customize, form.Component.DisplayMode);
+            Assert.Equal(new System.Drawing.Size(600, 400), form.Component.DisplayZoom);
+            Assert.Equal(new[] { "1 sea.png sea", "2 hill.png hill", "3 sky.png sky" },
+                form.FinalImg3Ds.Select(i => i.Id + " " + i.ImgName + " " + i.ImgTitle));
+        }
+
+        [Fact]
+        public void NoImagesClosesAsCancel()
+        {
+            var form = new _3DImageForm();
+            form.Show();
+            Modal.Find<Button>(form, "btnSubmit").PerformClick();
+
+            Assert.Equal(DialogResult.Cancel, form.DialogResult);
+            Assert.Null(form.Component.FilePath);
+        }
+    }
+}

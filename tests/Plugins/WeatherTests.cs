@@ -1,0 +1,78 @@
+using System.Data;
+using System.Windows.Forms;
+using Elderel.Controller;
+using ComboBox = System.Windows.Forms.ComboBox;
+using Elderel.Tests.CoreCommand;
+using Elderel.Weather;
+using Xunit;
+
+namespace Elderel.Tests.Plugins
+{
+    [Collection("CoreCommand")]
+    public class WeatherTests
+    {
+        private static string Insert(WeatherDialogWork work)
+        {
+            var plugin = new Weather.Weather();
+            var builder = Modal.Builder(plugin);
+            Modal.Drive<WeatherDialog>(() => plugin.Insert(null), d =>
+            {
+                work(d);
+                Modal.Find<Button>(d, "btn_OK").PerformClick();
+            });
+            return Assert.Single(Modal.Items(builder, plugin)).Content();
+        }
+
+        private delegate void WeatherDialogWork(WeatherDialog dialog);
+
+        private static void Choose(ComboBox combo, string column, string value)
+        {
+            for (int i = 0; i < combo.Items.Count; i++)
+            {
+                if (((DataRowView)combo.Items[i]).Row[column].ToString() == value) combo.SelectedIndex = i;
+            }
+        }
+
+        [Fact]
+        public void ACityFromTheListGivesItsForecastFrameAtTheDefaultSize()
+        {
+            string frame = Insert(d =>
+            {
+                Choose(Modal.Find<ComboBox>(d, "cmbox_Province"), "CODE_PROVIDE", "广东");
+                Choose(Modal.Find<ComboBox>(d, "cmbox_City"), "CODE_CITY", "广州");
+            });
+
+            Assert.Contains("src='http://www.56iq.net/weather/weather.aspx?citycode=CHXX0037|" + System.Uri.EscapeDataString("广东 - 广州") + "'", frame);
+            Assert.Contains("width:280px;height:135px;", frame);
+        }
+
+        [Fact]
+        public void AnEmptyCustomSizeFallsBackTo1024By768AndANonNumberToTheEditorSize()
+        {
+            EditorUtil.Instance.EditorWidth = 1280;
+            EditorUtil.Instance.EditorHeight = 720;
+            string empty = Insert(d =>
+            {
+                Modal.Find<RadioButton>(d, "rbCustomize").Checked = true;
+                Modal.Find<TextBox>(d, "txtWidth").Text = "";
+                Modal.Find<TextBox>(d, "txtHeight").Text = "";
+            });
+            string word = Insert(d =>
+            {
+                Modal.Find<RadioButton>(d, "rbCustomize").Checked = true;
+                Modal.Find<TextBox>(d, "txtWidth").Text = "wide";
+            });
+
+            Assert.Contains("width:1024px;height:768px;", empty);
+            Assert.Contains("width:1280px;height:720px;", word);
+        }
+
+        [Fact]
+        public void ATypedCityNameOverridesTheList()
+        {
+            string frame = Insert(d => Modal.Find<TextBox>(d, "textBox1").Text = "Wuhan");
+
+            Assert.Contains("citycode=CHXX0138|", frame);
+        }
+    }
+}
