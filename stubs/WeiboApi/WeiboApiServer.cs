@@ -86,6 +86,8 @@ namespace WeiboApi
 
         public void Stop()
         {
+            // Under Mono, Close alone leaves IsListening true and the thread above spinning.
+            _Listener.Stop();
             _Listener.Close();
         }
 

@@ -39,10 +39,10 @@ namespace Elderel.Tests.Dialogs
 
     /// <summary>
     /// Mono's Windows Forms is not safe to start from several threads at once: the tests that
-    /// open forms run in this collection, alone.
+    /// open forms run in this collection, alone; some of them use the default database.
     /// </summary>
     [Xunit.CollectionDefinition("WinForms", DisableParallelization = true)]
-    public class WinFormsCollection
+    public class WinFormsCollection : Xunit.ICollectionFixture<CoreCommand.CoreDatabase>
     {
     }
 }

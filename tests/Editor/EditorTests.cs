@@ -58,13 +58,24 @@ namespace Elderel.Tests.Editor
 
             public void Dispose()
             {
-                Editor.Dispose();
+                Release(Editor);
                 foreach (string folder in new[] { "ScencePreview", @"Project\ContentFirstView", @"Project\ProjectPage" })
                 {
                     string path = Path.Combine(Application.StartupPath, folder, Id);
                     if (Directory.Exists(path)) Directory.Delete(path, true);
                 }
             }
+        }
+
+        /// <summary>
+        /// Disposes an editor that was not closed. Only its OnClosed takes its handler off
+        /// Application.Idle: left on, it would run in every later message loop of any thread.
+        /// </summary>
+        private static void Release(EditorForm editor)
+        {
+            Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), editor,
+                typeof(EditorForm).GetMethod("Application_Idle", BindingFlags.NonPublic | BindingFlags.Instance));
+            editor.Dispose();
         }
 
         private static object Get(EditorForm editor, string name)
@@ -211,7 +222,8 @@ namespace Elderel.Tests.Editor
         public void TheResolutionListOfTheTemplateEditorResizesThePage()
         {
             EbFacade.RegisterCommand<ProjectInfo>("ProjectInfo");
-            using (EditorForm editor = new EditorForm(new WindowsState(), null, "", "", false, "", "Motherboard", Size.Empty))
+            EditorForm editor = new EditorForm(new WindowsState(), null, "", "", false, "", "Motherboard", Size.Empty);
+            try
             {
                 editor.Show();
                 ToolStripCustomComboBox resolution = (ToolStripCustomComboBox)Get(editor, "cbxResolution");
@@ -221,6 +233,7 @@ namespace Elderel.Tests.Editor
                 Assert.Equal(new Size(1920, 1080), editor.Resolution);
                 Assert.Equal(new Size(1920, 1080), editor.webBrowser.Size);
             }
+            finally { Release(editor); }
         }
 
         [Fact]

@@ -41,7 +41,9 @@ namespace Elderel.Tests.Plugins
 
         /// <summary>
         /// Runs an action and answers the message boxes it shows, on this thread or another
-        /// (Mono's MessageBoxForm keeps its text in msgbox_text); returns their texts.
+        /// (Mono's MessageBoxForm keeps its text in msgbox_text); returns their texts. A box is
+        /// answered through its DialogResult: Mono drops a Close that comes while another modal
+        /// form, such as the loading window on the main thread, is the active one.
         /// </summary>
         public static List<string> Answer(Action action)
         {
@@ -53,7 +55,7 @@ namespace Elderel.Tests.Plugins
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && answered.Add(f)).ToList())
                 {
                     texts.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                    f.BeginInvoke((Action)f.Close);
+                    f.BeginInvoke((Action)(() => f.DialogResult = DialogResult.OK));
                 }
             };
             timer.Start();

@@ -5,6 +5,7 @@ using Xunit;
 
 namespace Elderel.Tests.Plugins
 {
+    [Collection("CoreCommand")]
     public class OfficeTests
     {
         [Fact]

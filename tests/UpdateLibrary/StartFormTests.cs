@@ -47,6 +47,12 @@ namespace Elderel.Tests.UpdateLibrary
         public void Dispose()
         {
             AppDomain.Unload(domain);
+            // Windows Forms in that domain made its handler Xlib's error handler: under Mono, the
+            // next X error would call into the unloaded domain and crash the host. Ours is put back.
+            Type x11 = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUIX11");
+            object handler = x11.GetField("ErrorHandler", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            if (handler != null)
+                x11.GetMethod("XSetErrorHandler", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new[] { handler });
             server?.Stop();
             Directory.Delete(folder, true);
         }
