@@ -160,6 +160,27 @@ namespace Elderel.Tests.Plugins001
         }
 
         [Fact]
+        public void FlashDialog_RefusesASpecialCharacterInTheNameAndResetsAZoomedFlashTo300By200()
+        {
+            var component = new FlashComponent { DisplayMode = DisplayMode.FullScreen, DisplayZoom = new Size(640, 480) };
+            var dialog = new FlashDialog(component);
+            dialog.Show();
+            var source = Find<TextBox>(dialog, "txtFlashSrc");
+            source.Text = "C:\\fl\\a$b.swf";
+            Assert.Equal(new[] { "1029: " + Resource.tipsFileNameContainSC }, MessageBoxes.Dismiss(() => Find<Button>(dialog, "btnSubmit").PerformClick()));
+
+            source.Text = "C:\\fl\\intro.swf";
+            Find<CheckBox>(dialog, "ckFullScreen").Checked = false;
+            Find<CheckBox>(dialog, "chkFlashMode").Checked = true;
+            Find<Button>(dialog, "btnSubmit").PerformClick();
+            Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            Assert.Equal("C:\\fl\\intro.swf", component.FilePath);
+            Assert.True(component.IsTransparent);
+            Assert.Equal(DisplayMode.Zoom, component.DisplayMode);
+            Assert.Equal(new Size(300, 200), component.DisplayZoom);
+        }
+
+        [Fact]
         public void BGImageDialog_GivesTheChosenImageAndRefusesASpecialCharacterInItsName()
         {
             var dialog = new BGImageDialog();
