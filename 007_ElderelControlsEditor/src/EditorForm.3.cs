@@ -842,15 +842,8 @@ namespace Elderel.Controls.Editor
                 _Zoom = zoom;
 
                 object o = zoom;
-                IWebBrowser2 iorder = null;
-                try
-                {
-                    iorder = webBrowser.ActiveXInstance as IWebBrowser2;
-                }
-                catch (NotSupportedException)
-                {
-                    // No ActiveX browser (Mono): only the control is resized.
-                }
+                // No ActiveX browser (Mono): only the control is resized.
+                IWebBrowser2 iorder = NoBrowserEngine ? null : webBrowser.ActiveXInstance as IWebBrowser2;
                 object obj2 = IntPtr.Zero;
 
                 // Optical zoom scales the page content, and SetScreen then resizes the control to

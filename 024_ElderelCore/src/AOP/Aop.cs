@@ -38,10 +38,14 @@ namespace Elderel.Core.AOP
             IMethodReturnMessage ret = null;
             if (constructCall != null)
             {
-                // On construction the target is still uninitialised, so the target's own
-                // constructor (public or private) runs on it with the caller's arguments.
-                constructCall.MethodBase.Invoke(this._target, constructCall.Args);
-                ret = EnterpriseServicesHelper.CreateConstructionReturnMessage(constructCall, this._target);
+                // On construction the target is still uninitialised, so the default proxy must
+                // build the real object before the constructor returns.
+                RealProxy defaultProxy = RemotingServices.GetRealProxy(this._target);
+                defaultProxy.InitializeServerObject(constructCall);
+                // Returning the transparent proxy makes callers hold the traced proxy instead of
+                // the raw object.
+                ret = EnterpriseServicesHelper.CreateConstructionReturnMessage(constructCall,
+                       (MarshalByRefObject)this.GetTransparentProxy());
             }
             else
             {
