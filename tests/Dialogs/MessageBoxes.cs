@@ -7,21 +7,24 @@ using System.Windows.Forms;
 namespace Elderel.Tests.Dialogs
 {
     /// <summary>
-    /// Closes the message boxes that a dialog shows on this thread while an action runs and returns their texts
-    /// (Mono's MessageBoxForm keeps the text in its msgbox_text field).
+    /// Answers the message boxes shown while an action runs, on this thread or another, and
+    /// returns their texts (Mono's MessageBoxForm keeps the text in its msgbox_text field). A box
+    /// is answered through its DialogResult: Mono drops a Close that comes while another modal
+    /// form, such as the loading window on the main thread, is the active one.
     /// </summary>
     public static class MessageBoxes
     {
-        public static List<string> Dismiss(Action action)
+        public static List<string> Answer(Action action, DialogResult answer = DialogResult.OK)
         {
             var texts = new List<string>();
+            var answered = new HashSet<Form>();
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && !f.InvokeRequired).ToList())
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && answered.Add(f)).ToList())
                 {
                     texts.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                    f.Close();
+                    f.BeginInvoke((Action)(() => f.DialogResult = answer));
                 }
             };
             timer.Start();

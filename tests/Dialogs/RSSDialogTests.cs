@@ -31,7 +31,7 @@ namespace Elderel.Tests.Dialogs
         {
             var dialog = new RSSDialog("", 0);
             dialog.Show();
-            var messages = MessageBoxes.Dismiss(() => MessageBoxes.Find<ComboBox>(dialog, "txt_rssAddress").Text = " ");
+            var messages = MessageBoxes.Answer(() => MessageBoxes.Find<ComboBox>(dialog, "txt_rssAddress").Text = " ");
 
             Assert.Equal(new[] { Resource.wdEnterRSSFeed }, messages);
             dialog.Close();

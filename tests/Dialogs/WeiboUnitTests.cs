@@ -46,7 +46,7 @@ namespace Elderel.Tests.Dialogs
         {
             var unit = new WeiboUnit();
             unit.Show();
-            var messages = MessageBoxes.Dismiss(() => MessageBoxes.Find<Button>(unit, "btn_ok").PerformClick());
+            var messages = MessageBoxes.Answer(() => MessageBoxes.Find<Button>(unit, "btn_ok").PerformClick());
 
             Assert.Equal(new[] { Resource.tipsPlsSelTemp }, messages);
             Assert.NotEqual(DialogResult.OK, unit.DialogResult);

@@ -10,6 +10,7 @@ using Elderel.Controls.Editor;
 using Elderel.controllerLibrary.ex;
 using Elderel.Core.Command;
 using Elderel.Core.Facade;
+using Elderel.Tests.Dialogs;
 using Xunit;
 
 namespace Elderel.Tests.Editor
@@ -94,28 +95,7 @@ namespace Elderel.Tests.Editor
         private static int Click(EditorForm editor, string handler, DialogResult answer = DialogResult.OK)
         {
             MethodInfo method = typeof(EditorForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance);
-            return Answer(answer, () => method.Invoke(editor, new object[] { null, EventArgs.Empty }));
-        }
-
-        /// <summary>
-        /// Answers each message box shown while the action runs, and returns how many there were.
-        /// </summary>
-        private static int Answer(DialogResult answer, Action action)
-        {
-            int count = 0;
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    count++;
-                    f.DialogResult = answer;
-                }
-            };
-            timer.Start();
-            try { action(); }
-            finally { timer.Dispose(); }
-            return count;
+            return MessageBoxes.Answer(() => method.Invoke(editor, new object[] { null, EventArgs.Empty }), answer).Count;
         }
 
         private static DataTable Scenes(string projectId)
@@ -164,7 +144,7 @@ namespace Elderel.Tests.Editor
                 MethodInfo keyPress = typeof(EditorForm).GetMethod("txtBox_Sec_KeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
                 KeyPressEventArgs letter = new KeyPressEventArgs('a');
                 KeyPressEventArgs digit = new KeyPressEventArgs('7');
-                Assert.Equal(1, Answer(DialogResult.OK, () => keyPress.Invoke(editor, new object[] { null, letter })));
+                Assert.Equal(1, MessageBoxes.Answer(() => keyPress.Invoke(editor, new object[] { null, letter })).Count);
                 keyPress.Invoke(editor, new object[] { null, digit });
                 Assert.True(letter.Handled);
                 Assert.False(digit.Handled);
@@ -172,7 +152,7 @@ namespace Elderel.Tests.Editor
                 // Pasted text still reaches the save, which refuses it.
                 ((TextBox)Get(editor, "txtBox_Sec")).Text = "2x";
                 bool saved = true;
-                Assert.Equal(1, Answer(DialogResult.OK, () => saved = editor.SaveScene()));
+                Assert.Equal(1, MessageBoxes.Answer(() => saved = editor.SaveScene()).Count);
                 Assert.False(saved);
                 Assert.Equal(0, Scenes(project.Id).Rows.Count);
             }

@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using Elderel.HtmlEdit;
+using Elderel.Tests.Dialogs;
 using Xunit;
 
 namespace Elderel.Tests.Plugins
@@ -14,8 +15,8 @@ namespace Elderel.Tests.Plugins
             // Under Mono the browser renders nothing: confirming takes the typed text.
             Modal.Drive<HtmlEditorDialog>(() => plugin.Insert(null), d =>
             {
-                Modal.Find<RichTextBox>(d, "tbx_edit").Text = "<b>news</b>";
-                Modal.Find<Button>(d, "btn_confirm").PerformClick();
+                MessageBoxes.Find<RichTextBox>(d, "tbx_edit").Text = "<b>news</b>";
+                MessageBoxes.Find<Button>(d, "btn_confirm").PerformClick();
             });
 
             var item = Assert.Single(Modal.Items(builder, plugin));
@@ -31,10 +32,10 @@ namespace Elderel.Tests.Plugins
             var builder = Modal.Builder(plugin);
             Modal.Drive<HtmlEditorDialog>(() => plugin.Insert(null), d =>
             {
-                Modal.Find<RichTextBox>(d, "tbx_edit").Text = "<b>news</b>";
-                Modal.Find<Button>(d, "btn_cancel").PerformClick();
+                MessageBoxes.Find<RichTextBox>(d, "tbx_edit").Text = "<b>news</b>";
+                MessageBoxes.Find<Button>(d, "btn_cancel").PerformClick();
             });
-            Modal.Drive<HtmlEditorDialog>(() => plugin.Insert(null), d => Modal.Find<Button>(d, "btn_confirm").PerformClick());
+            Modal.Drive<HtmlEditorDialog>(() => plugin.Insert(null), d => MessageBoxes.Find<Button>(d, "btn_confirm").PerformClick());
 
             Assert.Empty(Modal.Items(builder, plugin));
             Assert.Equal("htmlCode1", builder.NewControllerItem(plugin).ID());

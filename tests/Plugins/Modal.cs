@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Elderel.Controller;
 using Elderel.Controller.Concourse.Editor;
@@ -37,36 +35,6 @@ namespace Elderel.Tests.Plugins
             timer.Start();
             try { click(); }
             finally { timer.Dispose(); }
-        }
-
-        /// <summary>
-        /// Runs an action and answers the message boxes it shows, on this thread or another
-        /// (Mono's MessageBoxForm keeps its text in msgbox_text); returns their texts. A box is
-        /// answered through its DialogResult: Mono drops a Close that comes while another modal
-        /// form, such as the loading window on the main thread, is the active one.
-        /// </summary>
-        public static List<string> Answer(Action action)
-        {
-            var texts = new List<string>();
-            var answered = new HashSet<Form>();
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && answered.Add(f)).ToList())
-                {
-                    texts.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                    f.BeginInvoke((Action)(() => f.DialogResult = DialogResult.OK));
-                }
-            };
-            timer.Start();
-            try { action(); }
-            finally { timer.Dispose(); }
-            return texts;
-        }
-
-        public static T Find<T>(Control form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).Single();
         }
 
         /// <summary>The plug-in with a new concourse, as the editor hands it one.</summary>

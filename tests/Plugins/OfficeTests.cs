@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using Elderel.Controller;
 using Elderel.ResourceLib;
+using Elderel.Tests.Dialogs;
 using Xunit;
 
 namespace Elderel.Tests.Plugins
@@ -27,13 +28,13 @@ namespace Elderel.Tests.Plugins
         {
             dialog.Show();
             Assert.Equal(title, dialog.Text);
-            var submit = Modal.Find<Button>(dialog, "btnSubmit");
+            var submit = MessageBoxes.Find<Button>(dialog, "btnSubmit");
             Assert.True(submit.Enabled);
-            var messages = Modal.Answer(() => submit.PerformClick());
+            var messages = MessageBoxes.Answer(() => submit.PerformClick());
             Assert.True(dialog.Visible);
             // Office is not here: the conversion fails and the dialog closes with No.
-            Modal.Find<TextBox>(dialog, "txtOfficeSrc").Text = "/tmp/report.doc";
-            messages.AddRange(Modal.Answer(() => submit.PerformClick()));
+            MessageBoxes.Find<TextBox>(dialog, "txtOfficeSrc").Text = "/tmp/report.doc";
+            messages.AddRange(MessageBoxes.Answer(() => submit.PerformClick()));
 
             Assert.Equal(new[] { "1034: " + Resource.tipsSelectFile, "1033: " + Resource.tipsFileConverErr }, messages);
             Assert.Equal(DialogResult.No, dialog.DialogResult);

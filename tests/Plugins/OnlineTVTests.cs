@@ -4,6 +4,7 @@ using Elderel.Controller;
 using Elderel.OnlineTV;
 using Elderel.OnlineTV.Dialog;
 using Elderel.ResourceLib;
+using Elderel.Tests.Dialogs;
 using Xunit;
 
 namespace Elderel.Tests.Plugins
@@ -17,10 +18,10 @@ namespace Elderel.Tests.Plugins
             var builder = Modal.Builder(plugin);
             Modal.Drive<OnlineTVDialog>(() => plugin.Insert(null), d =>
             {
-                Modal.Find<TextBox>(d, "txtUrl").Text = "mms://127.0.0.1/tv";
-                Modal.Find<TextBox>(d, "txtWidth").Text = "320";
-                Modal.Find<TextBox>(d, "txtHeight").Text = "240";
-                Modal.Find<Button>(d, "btnOK").PerformClick();
+                MessageBoxes.Find<TextBox>(d, "txtUrl").Text = "mms://127.0.0.1/tv";
+                MessageBoxes.Find<TextBox>(d, "txtWidth").Text = "320";
+                MessageBoxes.Find<TextBox>(d, "txtHeight").Text = "240";
+                MessageBoxes.Find<Button>(d, "btnOK").PerformClick();
             });
 
             var item = Assert.Single(Modal.Items(builder, plugin));
@@ -38,9 +39,9 @@ namespace Elderel.Tests.Plugins
             var builder = Modal.Builder(plugin);
             Modal.Drive<OnlineTVDialog>(() => plugin.Insert(null), d =>
             {
-                Modal.Find<TextBox>(d, "txtUrl").Text = "mms://127.0.0.1/tv";
-                Modal.Find<RadioButton>(d, "rbFullScreen").Checked = true;
-                Modal.Find<Button>(d, "btnOK").PerformClick();
+                MessageBoxes.Find<TextBox>(d, "txtUrl").Text = "mms://127.0.0.1/tv";
+                MessageBoxes.Find<RadioButton>(d, "rbFullScreen").Checked = true;
+                MessageBoxes.Find<Button>(d, "btnOK").PerformClick();
             });
 
             Assert.Contains("fullscreen=\"yes\"", Assert.Single(Modal.Items(builder, plugin)).Content());
@@ -52,11 +53,11 @@ namespace Elderel.Tests.Plugins
         {
             var dialog = new OnlineTVDialog();
             dialog.Show();
-            var ok = Modal.Find<Button>(dialog, "btnOK");
-            var messages = Modal.Answer(() => ok.PerformClick());
-            Modal.Find<TextBox>(dialog, "txtUrl").Text = "mms://127.0.0.1/tv";
-            Modal.Find<TextBox>(dialog, "txtWidth").Text = "wide";
-            messages.AddRange(Modal.Answer(() => ok.PerformClick()));
+            var ok = MessageBoxes.Find<Button>(dialog, "btnOK");
+            var messages = MessageBoxes.Answer(() => ok.PerformClick());
+            MessageBoxes.Find<TextBox>(dialog, "txtUrl").Text = "mms://127.0.0.1/tv";
+            MessageBoxes.Find<TextBox>(dialog, "txtWidth").Text = "wide";
+            messages.AddRange(MessageBoxes.Answer(() => ok.PerformClick()));
 
             Assert.Equal(new[] { string.Format(Resource.tipsEnterST, "地址"), Resource.tipsEnterNum }, messages);
             Assert.True(dialog.Visible);

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Elderel._3DImage;
 using Elderel.Controller;
+using Elderel.Tests.Dialogs;
 using Xunit;
 
 namespace Elderel.Tests.Plugins
@@ -19,8 +20,8 @@ namespace Elderel.Tests.Plugins
             form.Show();
             // What the resource panel hands on when three library images are picked.
             form.txtImagesSrc.Text = string.Join("*", images);
-            Modal.Find<RadioButton>(form, "rbCustomize").Checked = true;
-            Modal.Find<Button>(form, "btnSubmit").PerformClick();
+            MessageBoxes.Find<RadioButton>(form, "rbCustomize").Checked = true;
+            MessageBoxes.Find<Button>(form, "btnSubmit").PerformClick();
 
             Assert.Equal(DialogResult.OK, form.DialogResult);
             Assert.Equal(string.Join("*", images), form.Component.FilePath);
@@ -35,7 +36,7 @@ namespace Elderel.Tests.Plugins
         {
             var form = new _3DImageForm();
             form.Show();
-            Modal.Find<Button>(form, "btnSubmit").PerformClick();
+            MessageBoxes.Find<Button>(form, "btnSubmit").PerformClick();
 
             Assert.Equal(DialogResult.Cancel, form.DialogResult);
             Assert.Null(form.Component.FilePath);

@@ -4,6 +4,7 @@ using Elderel.Controller;
 using ComboBox = System.Windows.Forms.ComboBox;
 using Elderel.Tests.CoreCommand;
 using Elderel.Weather;
+using Elderel.Tests.Dialogs;
 using Xunit;
 
 namespace Elderel.Tests.Plugins
@@ -18,7 +19,7 @@ namespace Elderel.Tests.Plugins
             Modal.Drive<WeatherDialog>(() => plugin.Insert(null), d =>
             {
                 work(d);
-                Modal.Find<Button>(d, "btn_OK").PerformClick();
+                MessageBoxes.Find<Button>(d, "btn_OK").PerformClick();
             });
             return Assert.Single(Modal.Items(builder, plugin)).Content();
         }
@@ -38,8 +39,8 @@ namespace Elderel.Tests.Plugins
         {
             string frame = Insert(d =>
             {
-                Choose(Modal.Find<ComboBox>(d, "cmbox_Province"), "CODE_PROVIDE", "广东");
-                Choose(Modal.Find<ComboBox>(d, "cmbox_City"), "CODE_CITY", "广州");
+                Choose(MessageBoxes.Find<ComboBox>(d, "cmbox_Province"), "CODE_PROVIDE", "广东");
+                Choose(MessageBoxes.Find<ComboBox>(d, "cmbox_City"), "CODE_CITY", "广州");
             });
 
             Assert.Contains("src='http://www.56iq.net/weather/weather.aspx?citycode=CHXX0037|" + System.Uri.EscapeDataString("广东 - 广州") + "'", frame);
@@ -53,14 +54,14 @@ namespace Elderel.Tests.Plugins
             EditorUtil.Instance.EditorHeight = 720;
             string empty = Insert(d =>
             {
-                Modal.Find<RadioButton>(d, "rbCustomize").Checked = true;
-                Modal.Find<TextBox>(d, "txtWidth").Text = "";
-                Modal.Find<TextBox>(d, "txtHeight").Text = "";
+                MessageBoxes.Find<RadioButton>(d, "rbCustomize").Checked = true;
+                MessageBoxes.Find<TextBox>(d, "txtWidth").Text = "";
+                MessageBoxes.Find<TextBox>(d, "txtHeight").Text = "";
             });
             string word = Insert(d =>
             {
-                Modal.Find<RadioButton>(d, "rbCustomize").Checked = true;
-                Modal.Find<TextBox>(d, "txtWidth").Text = "wide";
+                MessageBoxes.Find<RadioButton>(d, "rbCustomize").Checked = true;
+                MessageBoxes.Find<TextBox>(d, "txtWidth").Text = "wide";
             });
 
             Assert.Contains("width:1024px;height:768px;", empty);
@@ -70,7 +71,7 @@ namespace Elderel.Tests.Plugins
         [Fact]
         public void ATypedCityNameOverridesTheList()
         {
-            string frame = Insert(d => Modal.Find<TextBox>(d, "textBox1").Text = "Wuhan");
+            string frame = Insert(d => MessageBoxes.Find<TextBox>(d, "textBox1").Text = "Wuhan");
 
             Assert.Contains("citycode=CHXX0138|", frame);
         }

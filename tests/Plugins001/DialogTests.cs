@@ -71,7 +71,7 @@ namespace Elderel.Tests.Plugins001
             var minutes = Find<TextBox>(dialog, "txt_min");
             minutes.Text = "ten";
 
-            Assert.Equal(new[] { "请输入数字" }, MessageBoxes.Dismiss(() => Find<Button>(dialog, "OKButton").PerformClick()));
+            Assert.Equal(new[] { "请输入数字" }, MessageBoxes.Answer(() => Find<Button>(dialog, "OKButton").PerformClick()));
             Assert.False(dialog.Accepted);
 
             minutes.Text = "2";
@@ -108,7 +108,7 @@ namespace Elderel.Tests.Plugins001
             var source = Find<TextBox>(dialog, "txtImageSrc");
             source.Text = Path.Combine(Path.GetTempPath(), "a&b.png");
 
-            Assert.Equal(new[] { "1030: " + Resource.tipsFileNameContainSC }, MessageBoxes.Dismiss(() => Find<Button>(dialog, "btnSubmit").PerformClick()));
+            Assert.Equal(new[] { "1030: " + Resource.tipsFileNameContainSC }, MessageBoxes.Answer(() => Find<Button>(dialog, "btnSubmit").PerformClick()));
             Assert.NotEqual(DialogResult.OK, dialog.DialogResult);
 
             source.Text = NewImage(10, 10);
@@ -126,7 +126,7 @@ namespace Elderel.Tests.Plugins001
             var source = Find<TextBox>(dialog, "txtImagesSrc");
             source.Text = "C:\\ad\\one.png*C:\\ad\\tw!o.png";
 
-            Assert.Equal(new[] { "1028: " + Resource.tipsFileNameContainSC }, MessageBoxes.Dismiss(() => Find<Button>(dialog, "btnSubmit").PerformClick()));
+            Assert.Equal(new[] { "1028: " + Resource.tipsFileNameContainSC }, MessageBoxes.Answer(() => Find<Button>(dialog, "btnSubmit").PerformClick()));
             Assert.NotEqual(DialogResult.OK, dialog.DialogResult);
 
             string one = Path.Combine(Path.GetTempPath(), "one.png"), two = Path.Combine(Path.GetTempPath(), "two.png");
@@ -167,7 +167,7 @@ namespace Elderel.Tests.Plugins001
             dialog.Show();
             var source = Find<TextBox>(dialog, "txtFlashSrc");
             source.Text = "C:\\fl\\a$b.swf";
-            Assert.Equal(new[] { "1029: " + Resource.tipsFileNameContainSC }, MessageBoxes.Dismiss(() => Find<Button>(dialog, "btnSubmit").PerformClick()));
+            Assert.Equal(new[] { "1029: " + Resource.tipsFileNameContainSC }, MessageBoxes.Answer(() => Find<Button>(dialog, "btnSubmit").PerformClick()));
 
             source.Text = "C:\\fl\\intro.swf";
             Find<CheckBox>(dialog, "ckFullScreen").Checked = false;
@@ -187,7 +187,7 @@ namespace Elderel.Tests.Plugins001
             dialog.Show();
             var source = Find<TextBox>(dialog, "txtImageSrc");
             source.Text = "C:\\bg\\a#b.png";
-            Assert.Equal(new[] { "1030: " + Resource.tipsFileNameContainSC }, MessageBoxes.Dismiss(() => Find<Button>(dialog, "btnSubmit").PerformClick()));
+            Assert.Equal(new[] { "1030: " + Resource.tipsFileNameContainSC }, MessageBoxes.Answer(() => Find<Button>(dialog, "btnSubmit").PerformClick()));
 
             source.Text = "C:\\bg\\sky.png";
             Find<Button>(dialog, "btnSubmit").PerformClick();
@@ -212,7 +212,7 @@ namespace Elderel.Tests.Plugins001
         {
             var dialog = new MarqueeDialog("marquee7", 5);
             dialog.Show();
-            Assert.Equal(new[] { "1091: " + Resource.tipsPlsEnterCont }, MessageBoxes.Dismiss(() => Find<Button>(dialog, "btn_confirm").PerformClick()));
+            Assert.Equal(new[] { "1091: " + Resource.tipsPlsEnterCont }, MessageBoxes.Answer(() => Find<Button>(dialog, "btn_confirm").PerformClick()));
             Assert.NotEqual(DialogResult.OK, dialog.DialogResult);
 
             Find<TextBox>(dialog, "textBox1").Text = "News";

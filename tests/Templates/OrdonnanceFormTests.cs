@@ -32,7 +32,7 @@ namespace Elderel.Tests.Templates
             form.Show();
             var box = MessageBoxes.Find<RichTextBox>(form, "rtbx_Participators");
             box.Text = "张三:1\r\n:2\r\n张三:1\r\n李四:3:4";
-            var messages = MessageBoxes.Dismiss(() => MessageBoxes.Find<Button>(form, "btn_Confirm").PerformClick());
+            var messages = MessageBoxes.Answer(() => MessageBoxes.Find<Button>(form, "btn_Confirm").PerformClick());
 
             Assert.Null(form.Config);
             Assert.NotEqual(DialogResult.OK, form.DialogResult);
@@ -72,7 +72,7 @@ namespace Elderel.Tests.Templates
             var form = new SlippageWeiboEditTemplate.OrdonnanceForm();
             form.Show();
             MessageBoxes.Find<TextBox>(form, "tbx_ContentTitle").Text = " ";
-            var messages = MessageBoxes.Dismiss(() => MessageBoxes.Find<Button>(form, "btn_Confirm").PerformClick());
+            var messages = MessageBoxes.Answer(() => MessageBoxes.Find<Button>(form, "btn_Confirm").PerformClick());
 
             Assert.Equal(new[] { "标题不能为空" }, messages);
             Assert.Null(form.Config);
