@@ -206,14 +206,14 @@ namespace Elderel.controllerLibrary
 
             switch (selectionType)
             {
-                // Normal selection uses the built-in CreateLink command with the URL. The button
+                // A text selection uses the built-in CreateLink command with the URL. The button
                 // markup is not used here.
-                case SelectionType.Normal:
+                case SelectionType.Text:
                     {
                         Document.ExecCommand("CreateLink", false, url);
                     }
                     break;
-                case SelectionType.Text:
+                case SelectionType.Control:
                     {
                         // Inserts the button markup built above. When no control range was found,
                         // content is the empty string.
@@ -276,14 +276,14 @@ namespace Elderel.controllerLibrary
                 }
                 switch (selectionType)
                 {
-                    case SelectionType.Normal:
+                    case SelectionType.Text:
                         {
                             isEnabled = true;
                         }
                         break;
-                    case SelectionType.Text:
+                    case SelectionType.Control:
                         {
-                            // A Text selection enables the command only for an image or Flash
+                            // A control selection enables the command only for an image or Flash
                             // object, the objects InsertLink wraps in a button.
                             if (isFlash || isPicture)
                             {

@@ -42,8 +42,8 @@ namespace Elderel.controllerLibrary
             // The dialog edits the caller's component in place, but only the submit handler writes
             // to it, so cancelling leaves it unchanged.
             _component = flashComponent;
-            // This must run after this(), because InitializeComponent sets OldResourceSrcs to a
-            // placeholder text.
+            // This must run after this(), because InitializeComponent sets OldResourceSrcs to
+            // nothing chosen.
             resourcePanel1.OldResourceSrcs = _component.FilePath;
             if (_component.DisplayMode == DisplayMode.FullScreen)
             {

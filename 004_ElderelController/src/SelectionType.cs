@@ -7,7 +7,6 @@ namespace Elderel.Controller
     {
         None,
         Text,
-        Control,
-        Normal
+        Control
     }
 }

@@ -370,6 +370,9 @@ namespace Elderel.ControllerLibrary.WeiboCollect
         /// <param name="period">间隔时间(单位为毫秒)</param>
         public void CirculateCollect(long period)
         {
+            // The timer of an earlier start ends, so only the new period collects.
+            if (_Timer != null)
+                _Timer.Dispose();
             Stop = false;
             // Due time 0 runs the first collection immediately; period is in milliseconds.
             _Timer = new Timer(new TimerCallback(TimerCallBack), null, 0, period);

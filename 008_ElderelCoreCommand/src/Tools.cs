@@ -280,7 +280,7 @@ namespace Elderel.Core.Command
             foreach (char c in inputString.ToCharArray())
                 if (referString.IndexOf(c) == -1)
                     return false;
-            return true;
+            return inputString.Length > 0;
         }
 
         public ArrayList GetFileArrayList(string AppPath,string ProjectId, string FileName, string VideoList)

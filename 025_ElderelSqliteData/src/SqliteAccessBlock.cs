@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Transactions;
@@ -39,6 +40,19 @@ namespace Elderel.SqliteData
         public static SqliteAccessBlock CreateBlock(string connStr)
         {
             return new SqliteAccessBlock(connStr);
+        }
+
+        /// <summary>
+        ///   没有数据库 DataBase.db3 时，按同一目录下发布的表结构 schema.sql 创建；主程序和微博采集启动时都调用
+        /// </summary>
+        /// <param name="dataFolder">数据目录</param>
+        public static void CreateDatabase(string dataFolder)
+        {
+            string file = Path.Combine(dataFolder, "DataBase.db3");
+            if (!File.Exists(file))
+            {
+                CreateBlock("Data Source=" + file).ExecuteNonQuery(File.ReadAllText(Path.Combine(dataFolder, "schema.sql")));
+            }
         }
 
         /// <summary>

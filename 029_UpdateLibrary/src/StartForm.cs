@@ -170,6 +170,7 @@ namespace UpdateLibrary
                     {
                         //表示本地大版本 比 线上的 大版本 小
                         //整体功能有很不同
+                        isMajorChang = true;
                         btnCancel.Text = Elderel.ResourceLib.Resource.wdConfirm;
                         this.lbl_Update.Visible = true;
                         this.labStatus.Visible = false;

@@ -22,11 +22,7 @@ namespace Elderel
             Application.SetCompatibleTextRenderingDefault(false);
 
             // 没有数据库时按发布的表结构创建
-            string data = Path.Combine(Application.StartupPath, "data");
-            if (!File.Exists(Path.Combine(data, "DataBase.db3")))
-            {
-                SqliteAccessBlock.CreateBlock("").ExecuteNonQuery(File.ReadAllText(Path.Combine(data, "schema.sql")));
-            }
+            SqliteAccessBlock.CreateDatabase(Path.Combine(Application.StartupPath, "data"));
             // 编辑器经门面调用、却没有人注册的命令
             EbFacade.RegisterCommand<ProjectInfo>("ProjectInfo");
             ProgramGlobal.Instance().LoadEditorControls();

@@ -242,7 +242,7 @@ namespace Elderel.ResourceLib
         public static string wdEnterRSSFeed => "请输入RSS源地址！";
         public static string wdErrorMessage => "错误信息";
         public static string wdExternalLinksURL => "外部链接地址";
-        public static string wdFieldTips => "字段提示";
+        public static string wdFieldTips => "";
         public static string wdFileFrom => "文件来源：";
         public static string wdFileSize => "文件大小：";
         public static string wdFinished => "下载完成";

@@ -14,11 +14,7 @@ namespace Elderel.Tests.CoreCommand
     {
         public CoreDatabase()
         {
-            string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
-            if (!File.Exists(Path.Combine(dir, "DataBase.db3")))
-            {
-                SqliteAccessBlock.CreateBlock("").ExecuteNonQuery(File.ReadAllText(Path.Combine(dir, "schema.sql")));
-            }
+            SqliteAccessBlock.CreateDatabase(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"));
         }
 
         public static string NewId()

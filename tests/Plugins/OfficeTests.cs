@@ -1,7 +1,13 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.IO;
 using System.Windows.Forms;
 using Elderel.Controller;
 using Elderel.ResourceLib;
+using Elderel.Tests.CoreCommand;
 using Elderel.Tests.Dialogs;
+using Microsoft.CSharp;
 using Xunit;
 
 namespace Elderel.Tests.Plugins
@@ -53,6 +59,63 @@ namespace Elderel.Tests.Plugins
         public void WordDialogRefusesNoFileAndReportsAFailedConversion()
         {
             RefusesNoFileAndReportsAFailedConversion(new WordLibrary.Dialog.OfficeDialog(new OfficeComponent { DocumentType = OfficeDocumentType.Word }), "Word");
+        }
+
+        /// <summary>
+        /// The Word dialog's conversion in a program of its own that runs with the main program's
+        /// shipped settings (AppSetUtility reads the config of the running program): it answers the
+        /// failure message and prints whether the conversion got past the language to its output folder.
+        /// </summary>
+        private const string WordProgram = @"
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Elderel.Controller;
+class WordProgram
+{
+    [STAThread]
+    static void Main()
+    {
+        var dialog = new Elderel.WordLibrary.Dialog.OfficeDialog(new OfficeComponent { DocumentType = OfficeDocumentType.Word });
+        dialog.Show();
+        dialog.Controls.Find(""txtOfficeSrc"", true)[0].Text = ""/tmp/report.doc"";
+        var timer = new Timer { Interval = 50 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (Form f in Application.OpenForms)
+                if (f.GetType().Name == ""MessageBoxForm"") { f.BeginInvoke((Action)(() => f.DialogResult = DialogResult.OK)); break; }
+        };
+        timer.Start();
+        ((Button)dialog.Controls.Find(""btnSubmit"", true)[0]).PerformClick();
+        Console.WriteLine(Directory.Exists(Path.Combine(Application.StartupPath, ""Project/OfficeHtml/WORD"")));
+    }
+}";
+
+        [Fact]
+        public void ShippedSettingsGiveTheWordDialogALanguageSoTheConversionReachesOffice()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            if (Directory.Exists(Path.Combine(dir, "Project/OfficeHtml/WORD")))
+                Directory.Delete(Path.Combine(dir, "Project/OfficeHtml/WORD"), true);
+            string exe = Path.Combine(dir, "Word" + CoreDatabase.NewId() + ".exe");
+            string[] references = { "System.dll", "System.Windows.Forms.dll", Path.Combine(dir, "ElderelController.dll"), Path.Combine(dir, "ElderelWordLibrary.dll") };
+            CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters(references, exe) { GenerateExecutable = true }, WordProgram);
+            Assert.Empty(built.Errors);
+            File.Copy(Path.Combine(dir, "DigitalSignage/App.config"), exe + ".config");
+            try
+            {
+                ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = dir };
+                using (Process run = Process.Start(start))
+                {
+                    Assert.Equal("True", run.StandardOutput.ReadToEnd().Trim());
+                    run.WaitForExit();
+                }
+            }
+            finally
+            {
+                File.Delete(exe);
+                File.Delete(exe + ".config");
+            }
         }
     }
 }

@@ -48,7 +48,7 @@ namespace Elderel.Tests.Plugins
         }
 
         [Fact]
-        public void AnEmptyCustomSizeFallsBackTo1024By768AndANonNumberToTheEditorSize()
+        public void AnEmptyOrNonNumberCustomSizeFallsBackToTheEditorSize()
         {
             EditorUtil.Instance.EditorWidth = 1280;
             EditorUtil.Instance.EditorHeight = 720;
@@ -64,7 +64,7 @@ namespace Elderel.Tests.Plugins
                 MessageBoxes.Find<TextBox>(d, "txtWidth").Text = "wide";
             });
 
-            Assert.Contains("width:1024px;height:768px;", empty);
+            Assert.Contains("width:1280px;height:720px;", empty);
             Assert.Contains("width:1280px;height:720px;", word);
         }
 

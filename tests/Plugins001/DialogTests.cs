@@ -83,6 +83,18 @@ namespace Elderel.Tests.Plugins001
         }
 
         [Fact]
+        public void WebPageDialog_RefusesAnEmptyRefreshTime()
+        {
+            var dialog = new webPageDialog(1024, 768);
+            dialog.Show();
+            Find<ComboBox>(dialog, "linkEdit").Text = "www.example.com";
+            Find<TextBox>(dialog, "txt_min").Text = "";
+
+            Assert.Equal(new[] { "请输入数字" }, MessageBoxes.Answer(() => Find<Button>(dialog, "OKButton").PerformClick()));
+            Assert.False(dialog.Accepted);
+        }
+
+        [Fact]
         public void ImageDialog_TurnsAScaleIntoTheComponentSize()
         {
             string file = NewImage(400, 200);
@@ -178,6 +190,15 @@ namespace Elderel.Tests.Plugins001
             Assert.True(component.IsTransparent);
             Assert.Equal(DisplayMode.Zoom, component.DisplayMode);
             Assert.Equal(new Size(300, 200), component.DisplayZoom);
+        }
+
+        [Fact]
+        public void FlashDialog_OpensWithNoFileChosen()
+        {
+            var dialog = new FlashDialog();
+            dialog.Show();
+            Find<Button>(dialog, "btnSubmit").PerformClick();
+            Assert.Equal("", dialog.Component.FilePath);
         }
 
         [Fact]

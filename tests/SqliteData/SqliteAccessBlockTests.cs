@@ -30,5 +30,19 @@ namespace Elderel.Tests.SqliteData
             Assert.True(db.UpdateDataset(all, "SELECT ID, NAME FROM T"));
             Assert.Equal("改名", db.ExecuteScalar("SELECT NAME FROM T WHERE ID='1'"));
         }
+
+        [Fact]
+        public void DatabaseIsMadeFromTheShippedSchemaOnlyWhenThereIsNone()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "schema.sql"), Path.Combine(folder, "schema.sql"));
+            SqliteAccessBlock.CreateDatabase(folder);
+            SqliteAccessBlock db = SqliteAccessBlock.CreateBlock("Data Source=" + Path.Combine(folder, "DataBase.db3"));
+            db.ExecuteNonQuery("INSERT INTO SYS_XML_SETUP (SM_ID, SM_TYPE) VALUES ('1', 'Users')");
+
+            SqliteAccessBlock.CreateDatabase(folder);
+            Assert.Equal(1L, db.ExecuteScalar("SELECT COUNT(*) FROM SYS_XML_SETUP"));
+        }
     }
 }

@@ -131,6 +131,32 @@ namespace Elderel.Tests.WeiboCollect
         }
 
         [Fact]
+        public void StartAfterStopCollectsAtTheNewIntervalOnly()
+        {
+            ConfigHandle config = NewConfig();
+            config.Insert(User("alice", "ta", "sa"));
+            string basic = NewBasic();
+            string file = DataFile(basic, "Users", "alice");
+            var handle = new WeiboCollectHandle(basic);
+
+            handle.CirculateCollect(300);
+            try
+            {
+                for (int i = 0; i < 100 && !File.Exists(file); i++) Thread.Sleep(100);
+                handle.Stop = true;
+                handle.CirculateCollect(60000);
+                Thread.Sleep(1500);
+                File.Delete(file);
+                Thread.Sleep(1500);
+                Assert.False(File.Exists(file));
+            }
+            finally
+            {
+                handle.Stop = true;
+            }
+        }
+
+        [Fact]
         public void IntervalFallsBackToHalfAMinuteAndIsRounded()
         {
             NewConfig();

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
+using Elderel.SqliteData;
 
 namespace Elderel.ManageCollect
 {
@@ -13,6 +15,8 @@ namespace Elderel.ManageCollect
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // 数据库在上一级的 data 目录；没有时按发布的表结构创建
+            SqliteAccessBlock.CreateDatabase(Path.Combine(new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Parent.FullName, "data"));
             Application.Run(new ManageCollectMain());
         }
     }
