@@ -346,9 +346,9 @@ namespace Elderel.controllerLibrary
                                     IInitialControllerConcourseItem init_item = ControllerBuilder.GetInitialItem(item);
                                     if (init_item != null)
                                     {
-                                        // The stored content becomes only the image's outer HTML,
-                                        // not the container and script parts.
-                                        init_item.SetContent(markElement.outerHTML);
+                                        // The stored content joins the Img, Container and Script
+                                        // parts.
+                                        init_item.SetContent(GetContent(Document, markElement.id));
                                         init_item.SetViewContent("<img id=\"" + item.ID() + "\" src=\"" + imgPaths[0] + "\"  />");
                                         ControllerBuilder.Concourse().NotifiedItemChanged(item, new ControllerItemViewChanged());
                                     }
