@@ -46,8 +46,7 @@ namespace Elderel.controllerLibrary
             {
                 txtTime.Text = _component.Interval.ToString();
             }
-            // Checking a radio button raises CheckedChanged, which writes DisplayMode back to the
-            // component.
+            // Checking a radio button raises CheckedChanged, which updates the size boxes.
             switch (_component.DisplayMode)
             {
                 case DisplayMode.FullScreen:
@@ -104,6 +103,8 @@ namespace Elderel.controllerLibrary
                 tempFileNames = tempFileNames.Substring(0, tempFileNames.Length - 1);
                 Component.FilePath = tempFileNames;
             }
+
+            Component.DisplayMode = rbFullScreen.Checked ? DisplayMode.FullScreen : DisplayMode.Customize;
 
             //图片大小
             if (Component.DisplayMode == DisplayMode.Customize)
@@ -214,19 +215,17 @@ namespace Elderel.controllerLibrary
         }
         /// <summary>
         /// Reads the radio buttons rather than the sender, so running it twice on one switch gives
-        /// the same result. It writes DisplayMode to the component straight away.
+        /// the same result. DisplayMode is written to the component on submit.
         /// </summary>
         private void SetDisplayMode()
         {
             if (rbFullScreen.Checked)
             {
-                Component.DisplayMode = DisplayMode.FullScreen;
                 txtWidth.Enabled = false;
                 txtHeight.Enabled = false;
             }
             else
             {
-                Component.DisplayMode = DisplayMode.Customize;
                 txtWidth.Enabled = true;
                 txtHeight.Enabled = true;
             }
