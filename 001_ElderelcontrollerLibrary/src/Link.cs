@@ -116,7 +116,7 @@ namespace Elderel.controllerLibrary
                 // The wrapper button starts at 0x0 and is placed at -10,-10. The onload script
                 // later copies the wrapped element's size and position onto it. The URL ends up
                 // inside a single-quoted JavaScript string in onclick.
-                divStr = string.Format(divStr, "0", "0", "-10", "-10", url);
+                divStr = string.Format(divStr, "0", "0", "-10", "-10", url.Replace("'", "\\'"));
                 if (element.parentElement != null)
                 {
                     // This shared helper chains functions onto window.onload. Several linked
