@@ -235,7 +235,7 @@ namespace Elderel.controllerLibrary
             System.Drawing.Font ft = null;
             // The default entry leaves the current font unchanged, so going back to it keeps the
             // last chosen size rather than the starting 28pt.
-            if (this.cbb_fontsize.SelectedIndex != 0) {
+            if (this.cbb_fontsize.SelectedIndex > 0) {
                 if (this.styleLabel1.Font.Bold) {
                     ft = new System.Drawing.Font(this.styleLabel1.Font.FontFamily, float.Parse(this.cbb_fontsize.Text.Replace("pt", "")), System.Drawing.FontStyle.Bold);
                 }
