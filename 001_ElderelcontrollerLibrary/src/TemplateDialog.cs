@@ -281,7 +281,7 @@ namespace Elderel.controllerLibrary
                     }
                     else
                     {
-                        dtTemplate.Rows.RemoveAt(i);
+                        dtTemplate.Rows.Remove(row);
                         // Builds a quoted, comma-separated name list with single quotes doubled;
                         // names a.png and b'c.png give 'a.png','b''c.png', (the trailing comma is
                         // cut before deleting).
@@ -344,7 +344,7 @@ namespace Elderel.controllerLibrary
                     }
                     else
                     {
-                        dtTemplate.Rows.RemoveAt(i);
+                        dtTemplate.Rows.Remove(row);
                         delId = delId + "'" + fileName.Replace("'", "''") + "',";
                     }
 
