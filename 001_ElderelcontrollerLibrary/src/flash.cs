@@ -215,7 +215,7 @@ namespace Elderel.controllerLibrary
             catch
             {
             }
-            IHTMLElement obj = range.item(0);
+            IHTMLElement obj = range != null ? range.item(0) : null;
             if (obj != null)
             {
                 FlashComponent flashComponent = new FlashComponent();
