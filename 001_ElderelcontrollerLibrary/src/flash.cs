@@ -237,6 +237,11 @@ namespace Elderel.controllerLibrary
                 {
                     flashComponent.DisplayMode = DisplayMode.Full;
                 }
+                else
+                {
+                    flashComponent.DisplayMode = DisplayMode.Zoom;
+                    flashComponent.DisplayZoom = new System.Drawing.Size(Elderel.Core.Command.Tools.Instance().RemovePX("" + obj.getAttribute("width", 0)), Elderel.Core.Command.Tools.Instance().RemovePX("" + obj.getAttribute("height", 0)));
+                }
                 flashDialog = new FlashDialog(flashComponent);
                 if (flashDialog.ShowDialog() == DialogResult.OK)
                 {

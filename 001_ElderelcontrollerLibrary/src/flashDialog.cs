@@ -45,6 +45,7 @@ namespace Elderel.controllerLibrary
             // This must run after this(), because InitializeComponent sets OldResourceSrcs to
             // nothing chosen.
             resourcePanel1.OldResourceSrcs = _component.FilePath;
+            txtFlashSrc.Text = _component.FilePath;
             if (_component.DisplayMode == DisplayMode.FullScreen)
             {
                 ckFullScreen.Checked = true;
@@ -88,10 +89,11 @@ namespace Elderel.controllerLibrary
                 }
                 else
                 {
+                    // Leaving full screen resets the size to 300 by 200; a component already in
+                    // zoom mode with a size keeps its DisplayZoom.
+                    if (Component.DisplayMode != DisplayMode.Zoom || Component.DisplayZoom.IsEmpty)
+                        Component.DisplayZoom = new Size(300, 200);
                     Component.DisplayMode = DisplayMode.Zoom;
-                    // Leaving full screen always resets the size to 300 by 200, replacing any
-                    // earlier DisplayZoom.
-                    Component.DisplayZoom = new Size(300, 200);
                 }
                 // DialogResult is set before Close so that the caller of ShowDialog receives OK.
                 this.DialogResult = DialogResult.OK;
