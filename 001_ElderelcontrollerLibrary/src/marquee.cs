@@ -231,6 +231,7 @@ namespace Elderel.controllerLibrary
                         // marquee's previous inner HTML.
                         string strPara = string.Format("<p>{0}</p>", returnarr[0]);
                         marqueeShow.innerHTML = strPara;
+                        if (para != null) para = marqueeShow.firstChild as HTMLParaElement ?? para;
                         if (para != null)
                         {
                             if (para.style != null)
