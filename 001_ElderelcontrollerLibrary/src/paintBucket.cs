@@ -35,6 +35,7 @@ namespace Elderel.controllerLibrary
                 colorPicker.Parent = BaseTopEditContainer;
                 colorPicker.BringToFront();
                 colorPicker.Visible = true;
+                colorPicker.ColorFilled -= new EventHandler<Controller.ColorFilledEvent>(colorPicker_ColorFilled);
                 colorPicker.ColorFilled += new EventHandler<Controller.ColorFilledEvent>(colorPicker_ColorFilled);
             }
             else
