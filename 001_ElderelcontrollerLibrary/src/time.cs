@@ -44,7 +44,7 @@ namespace Elderel.controllerLibrary
             {
                 StringBuilder viewContent = new StringBuilder();
                 string s = timeDialog.styleLabel1.Font.Size.ToString();
-                s = String.Format("{0}", int.Parse(s) * 1.5 + 30);
+                s = String.Format("{0}", timeDialog.styleLabel1.Font.Size * 1.5 + 30);
                 string content = "font-family:" + timeDialog.styleLabel1.Font.FontFamily.Name + ";";
                 content += "font-size:" + timeDialog.styleLabel1.Font.Size.ToString() + "pt;";
                 // WebColorConverter writes the colour in a form CSS accepts, such as a named
@@ -140,7 +140,7 @@ namespace Elderel.controllerLibrary
                         viewContent.Append("obj.innerHTML=d.getFullYear()+\". \"+(\"0\" + (d.getMonth() + 1)).substring((\"0\" + (d.getMonth() + 1)).length - 2)+\". \"+");
                         viewContent.Append("(\"0\" + d.getDate()).substring((\"0\" + d.getDate()).length - 2)+\"<br/>\"+x[day]+\" \"+");
                         viewContent.Append("(\"0\" + d.getHours()).substring((\"0\" + d.getHours()).length  - 2)+\":\"+(\"0\" + d.getMinutes()).substring((\"0\" + d.getMinutes()).length - 2);"+
-                                        "setTimeout(\"changTime()\",1000);}changTime();");
+                                        "setTimeout(changTime,1000);}changTime();");
                         viewContent.Append("})();");
                         viewContent.Append("</script></div>");
                         
@@ -162,7 +162,7 @@ namespace Elderel.controllerLibrary
                         viewContent.Append("function changTime(){objT=document.getElementById(\"T" + num + "\");objD=document.getElementById(\"D" + num + "\");d=new Date();day=d.getDay();");
                         viewContent.Append("objT.innerHTML=(\"0\" + d.getHours()).substring((\"0\" + d.getHours()).length  - 2)+\":\"+(\"0\" + d.getMinutes()).substring((\"0\" + d.getMinutes()).length - 2);");
                         viewContent.Append("objD.innerHTML=d.getFullYear()+\".\"+(\"0\" + (d.getMonth() + 1)).substring((\"0\" + (d.getMonth() + 1)).length - 2)+\".\"+(\"0\" + d.getDate()).substring((\"0\" + d.getDate()).length - 2)+\" \"+x[day];" +
-                                        "setTimeout(\"changTime()\",1000);}changTime();");
+                                        "setTimeout(changTime,1000);}changTime();");
                         viewContent.Append("})();");
                         viewContent.Append("</script></div>");
                         
@@ -222,7 +222,7 @@ namespace Elderel.controllerLibrary
                         // the page, from raising a script error in the host. The 10000000 ms timer
                         // refreshes the date roughly every 2.8 hours, not every second as the text
                         // styles do.
-                        viewContent.Append("setTimeout(\"changTime" + num + "()\",10000000);}catch(e){}}changTime" + num + "();");
+                        viewContent.Append("setTimeout(changTime" + num + ",10000000);}catch(e){}}changTime" + num + "();");
                         viewContent.Append("})();");
                         viewContent.Append("</script></div>");
 
@@ -255,7 +255,7 @@ namespace Elderel.controllerLibrary
                         // Unlike styles 3 and 5, this style also applies the fragment-1 text style
                         // to the weekday and year lines, not only to the enclosing div.
                         viewContent.Append("<li style=\\\"margin:25,0,0,-10;width:95%;text-align:center; " + content.Split('$')[1] + "\\\">\"+ x[dayS] +\"</li><li style=\\\"font-family:Arial Black;  margin:-20,0,0,0;text-align:left; " + content.Split('$')[2] + "\\\">\" +(\"0\" + d.getDate()).substring((\"0\" + d.getDate()).length - 2) + \"</li><li style=\\\"text-align:center;margin:-15,0,0,0;" + content.Split('$')[1] + " \\\">\"+d.getFullYear() +\"  &nbsp;\"+(\"0\" + (d.getMonth() + 1)).substring((\"0\" + (d.getMonth() + 1)).length - 2) +\"</li></div>\";");
-                        viewContent.Append("setTimeout(\"changTime" + num + "()\",10000000);}catch(e){}}changTime" + num + "();");
+                        viewContent.Append("setTimeout(changTime" + num + ",10000000);}catch(e){}}changTime" + num + "();");
                         viewContent.Append("})();");
                         viewContent.Append("</script></div>");
 
@@ -286,7 +286,7 @@ namespace Elderel.controllerLibrary
                         viewContent.Append("datepicdiv" + num + ".innerHTML=\"<img src=file:///" + Application.StartupPath.Replace(" ", "%20").Replace("\\", "/") + "/images/orangeBG.png  style=\\\" position: absolute;" + content.Split('$')[0] + " \\\" />");
                         viewContent.Append("<div  style=\\\"position: absolute;  list-style-type:none;" + content.Split('$')[0] + content.Split('$')[1] + " \\\">");
                         viewContent.Append("<li style=\\\"margin:25,0,0,-10;width:95%;text-align:center; \\\">\"+ x[dayS] +\"</li><li style=\\\"font-family:Arial Black;  margin:-20,0,0,0;text-align:left; " + content.Split('$')[2] + "\\\">\" +(\"0\" + d.getDate()).substring((\"0\" + d.getDate()).length - 2) + \"</li><li style=\\\"text-align:center;margin:-15,0,0,0; \\\">\"+d.getFullYear() +\"  &nbsp;\"+(\"0\" + (d.getMonth() + 1)).substring((\"0\" + (d.getMonth() + 1)).length - 2) +\"</li></div>\";");
-                        viewContent.Append("setTimeout(\"changTime" + num + "()\",10000000);}catch(e){}}changTime" + num + "();");
+                        viewContent.Append("setTimeout(changTime" + num + ",10000000);}catch(e){}}changTime" + num + "();");
                         viewContent.Append("})();");
                         viewContent.Append("</script></div>");
 
