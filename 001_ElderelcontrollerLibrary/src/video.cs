@@ -279,10 +279,16 @@ namespace Elderel.controllerLibrary
         /// </summary>
         public void ReplaceVideoMethod()
         {
-            // This assumes a control selection whose first item exists; if createRange gives no
-            // control range, ierange is null and the call below throws.
-            mshtml.IHTMLControlRange ierange = DomDocument.selection.createRange() as mshtml.IHTMLControlRange;
-            mshtml.HTMLImgClass element = ierange.item(0) as mshtml.HTMLImgClass;
+            // A text selection or a failing createRange leaves ierange null, and nothing happens.
+            mshtml.IHTMLControlRange ierange = null;
+            try
+            {
+                ierange = DomDocument.selection.createRange() as mshtml.IHTMLControlRange;
+            }
+            catch
+            {
+            }
+            mshtml.HTMLImgClass element = ierange != null ? ierange.item(0) as mshtml.HTMLImgClass : null;
             if (element != null)
             {
                 string new_src = string.Empty;
@@ -369,9 +375,9 @@ namespace Elderel.controllerLibrary
                                 IInitialControllerConcourseItem initial = this.ControllerBuilder.GetInitialItem(item);
                                 if (initial != null)
                                 {
-                                    // Only the placeholder's outer HTML is stored as content here,
-                                    // unlike on insert where the whole player markup was stored.
-                                    initial.SetContent(element.outerHTML);
+                                    // The whole player markup is stored as content here, as on
+                                    // insert.
+                                    initial.SetContent(this.GetContent(Document, element.id) ?? element.outerHTML);
                                     this.ControllerBuilder.Concourse().NotifiedItemChanged(item, new ControllerItemViewChanged());
                                 }
                             }
@@ -469,7 +475,7 @@ namespace Elderel.controllerLibrary
             {
                 //替代id
                 if (this.IDTag.Equals(host_id) || "videoContainer".Equals(host_id) || "videoScript".Equals(host_id)
-                    || "videoObjectContainer".Equals(host_id) || "videoObjectScript".Equals(host_id))
+                    || "videoObjectContainer".Equals(host_id) || "videoOjbectScript".Equals(host_id))
                 {
                     return true;
                 }
@@ -544,7 +550,7 @@ namespace Elderel.controllerLibrary
                             string container_id = "videoContainer";
                             string script_id = "videoScript";
                             string obj_id = "videoObjectContainer";
-                            string obj_script = "videoObjectScript";
+                            string obj_script = "videoOjbectScript";
                             string result = string.Empty;
                             HtmlElement element = webDoc.GetElementById(temp_id);
                             HtmlElement element_o = webDoc.GetElementById(container_id);
@@ -610,7 +616,7 @@ namespace Elderel.controllerLibrary
                             string container_id = "videoContainer";
                             string script_id = "videoScript";
                             string obj_id = "videoObjectContainer";
-                            string obj_script = "videoObjectScript";
+                            string obj_script = "videoOjbectScript";
                             // Each part is removed by its fixed id whether it exists or not; true
                             // means the attempt ran, not that anything was found.
                             base.RemoveContent(host, temp_id);
