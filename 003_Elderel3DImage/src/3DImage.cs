@@ -32,12 +32,14 @@ namespace Elderel._3DImage
         private void Insert3DImage()
         {
             IDTag = "3DImageInFlash";
+            _3DImageform =new _3DImageForm();
+            DialogResult dlgResult = _3DImageform.ShowDialog();
             //删除以往的课件--开始
-            if(ControllerBuilder != null && ControllerBuilder.Concourse() != null)
+            if(dlgResult == DialogResult.OK && ControllerBuilder != null && ControllerBuilder.Concourse() != null)
             {
                 // Collect every earlier item with the same tag so the page ends up with only one
-                // gallery. Removal happens before the dialog opens, so cancelling it still leaves
-                // the earlier gallery removed.
+                // gallery. Removal happens only after the dialog returns OK, so cancelling it keeps
+                // the earlier gallery.
                 IControllerConcourseItem[] citems = ControllerBuilder.Concourse().GetItems(ControllerBuilder.SameControllerPredicate(IDTag));
                 if(citems != null)
                 {
@@ -61,10 +63,9 @@ namespace Elderel._3DImage
                 }
             }
             //删除以往的课件--结束
-            _3DImageform =new _3DImageForm();
             // Only an OK result writes files or inserts markup. Any other result just drops the
             // form.
-            if(_3DImageform.ShowDialog()==DialogResult.OK)
+            if(dlgResult==DialogResult.OK)
             {
                 ImageComponent img=_3DImageform.Component;
                 List<Img3DStruc> lstImg3Ds=_3DImageform.FinalImg3Ds;
