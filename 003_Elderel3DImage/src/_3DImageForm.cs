@@ -825,12 +825,14 @@ namespace Elderel._3DImage
         {
             string attr = txtImagesSrc.Text;
             if (string.IsNullOrEmpty(attr)) return;
-            string[] item_arrs = attr.Split('*');
+            string[] item_arrs = new string[lstbxOrder.Items.Count];
+            for (int j = 0; j < item_arrs.Length; j++)
+                item_arrs[j] = ((ListItem<string, string>)lstbxOrder.Items[j]).Value;
             this.fFinalImg3Ds = new List<Img3DStruc>();
             for (int i = 0; i < item_arrs.Length; i++)
             {
                 Img3DStruc imgItem = GetImg3DStruc(Path.GetFileName(item_arrs[i].ToString().Trim()));
-                // Id is the 1-based position in the txtImagesSrc order, not in the list box order.
+                // Id is the 1-based position in the list box order.
                 // For example, the third path gets "3".
                 imgItem.Id = (i + 1).ToString();
                 this.fFinalImg3Ds.Add(imgItem);
