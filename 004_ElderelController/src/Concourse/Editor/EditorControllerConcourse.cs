@@ -171,7 +171,20 @@ namespace Elderel.Controller.Concourse.Editor
             // raised before waiting and lowered after, so a thread counts as waiting for the whole
             // time it may be blocked.
             PlusIDIndexMonitorCount();
-            _IDIndexMonitor.WaitOne();
+            WebBrowser browser = _Browser; //获取宿主浏览器
+            if (browser != null && !browser.InvokeRequired) //判断是否在浏览器线程
+            {
+                // On the browser's thread, messages keep being processed while waiting, so a
+                // holder calling BrowserValidate through Invoke can still finish.
+                while (!_IDIndexMonitor.WaitOne(0))
+                {
+                    Application.DoEvents(); //处理消息
+                }
+            }
+            else
+            {
+                _IDIndexMonitor.WaitOne();
+            }
             MinusIDIndexMonitorCount();
         }
 
