@@ -181,6 +181,7 @@ namespace Elderel.Controller
                             if (type == "flash")
                             {
                                 el.SetAttribute("movie", relativeSrc);
+                                el.SetAttribute("id", "");
                             }
                     }
                     range.collapse(false);
