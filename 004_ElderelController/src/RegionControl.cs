@@ -387,7 +387,7 @@ namespace Elderel.Controller
                     if (index < 7)
                     {
                         InitFont(out font, family, size, style);
-                        continue;
+                        break;
                     }
                     if (system == true)
                     {
@@ -442,7 +442,7 @@ namespace Elderel.Controller
                     if (index < 7)
                     {
                         InitFont(out font, family, size, style);
-                        continue;
+                        break;
                     }
                     try
                     {

@@ -63,6 +63,7 @@ namespace Elderel.Controls.Editor
                 if (cur < 7)
                 {
                     InitFont(out font, family, size, style);
+                    break;
                 }
                 else
                 {
@@ -141,6 +142,7 @@ namespace Elderel.Controls.Editor
                 if (cur < 7)
                 {
                     InitFont(out font, family, size, style);
+                    break;
                 }
                 else
                 {
