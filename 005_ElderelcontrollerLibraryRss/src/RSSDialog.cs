@@ -61,7 +61,7 @@ namespace Elderel.controllerLibrary.Rss
             //初始化URL及下拉列表绑定数据
             SearchUrl = url;
             //初始化预览按钮
-            CreateHandle(); // the preview worker's Invoke needs the window handle, even when it finishes before the dialog shows
+            CreateHandle(); // the window exists before the preview page is set
             SetupBrowser();
 
             SetupCountComboBox();
@@ -72,6 +72,9 @@ namespace Elderel.controllerLibrary.Rss
 
             InitCBBScroll();
             InitCBBScrollSpeed();
+            // The address is filled before its handler is attached; the feed loads once the
+            // preview page has.
+            DoSearchRss("");
             SetupEvents();
         }
 
@@ -103,8 +106,8 @@ namespace Elderel.controllerLibrary.Rss
         }
 
         /// <summary>
-        /// Fires on every keystroke and also when DoSearchRss sets the text. Each non-blank value
-        /// reloads the feed through the page's RSSXMLLoad; a blank value warns and returns focus.
+        /// Fires on every keystroke. Each non-blank value reloads the feed through the page's
+        /// RSSXMLLoad; a blank value warns and returns focus.
         /// The preview document must already be loaded.
         /// </summary>
         void txt_rssAddress_TextChanged(object sender, EventArgs e)
@@ -149,16 +152,12 @@ namespace Elderel.controllerLibrary.Rss
                 string dir = System.IO.Path.Combine(Application.StartupPath, @"Project\Temp\Html");
                 Tools.Instance().CheckAndCreateDir(dir);
                 string path = System.IO.Path.Combine(dir, "RSS.htm");
-                webBrowserResult.Url = new Uri(path);
-                e.Result = "OK";
+                e.Result = new Uri(path);
             }
             catch
             {
                 e.Result = "500";
             }
-            // DoSearchRss touches controls, so it is marshalled to the UI thread. It runs whether
-            // or not the page path step failed.
-            this.Invoke(new Action<string>(DoSearchRss), "");
         }
 
         /// <summary>
@@ -168,10 +167,24 @@ namespace Elderel.controllerLibrary.Rss
         /// <param name="e"></param>
         private void back_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // The load step catches its own exceptions, so only the Invoke call can leave an error
-            // here; rethrowing raises it on the UI thread.
+            // The load step catches its own exceptions, so an error is not expected here;
+            // rethrowing raises it on the UI thread.
             if (e.Error != null)
                 throw e.Error;
+            Uri uri = e.Result as Uri;
+            if (uri != null)
+            {
+                // The feed is loaded into the preview page once the page has loaded.
+                webBrowserResult.DocumentCompleted += webBrowserResult_DocumentCompleted;
+                webBrowserResult.Url = uri;
+            }
+        }
+
+        private void webBrowserResult_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
+        {
+            webBrowserResult.DocumentCompleted -= webBrowserResult_DocumentCompleted;
+            if (txt_rssAddress.Text.Trim() != "")
+                webBrowserResult.Document.InvokeScript("RSSXMLLoad", new object[] { txt_rssAddress.Text.Trim() });
         }
         #endregion
 
