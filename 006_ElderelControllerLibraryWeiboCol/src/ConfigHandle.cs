@@ -45,7 +45,7 @@ namespace Elderel.ControllerLibrary.WeiboCollect
         const string UKey = "key";
         const string UKeyValue = "keyValue";
 
-        const string XMLWeiboTypes = "topic/weibo|user/weibo";
+        const string XMLWeiboTypes = "Data/Topics/topic/weibo|Data/Users/user/weibo";
 
         #endregion const
 
@@ -1210,12 +1210,9 @@ namespace Elderel.ControllerLibrary.WeiboCollect
                     wb = x.InnerXml.Trim();
                     if (!string.IsNullOrEmpty(wb))
                     {
-                        foreach (var n in ws)
+                        if (!ws.Contains(wb))
                         {
-                            if (!wb.Equals(n))
-                            {
-                                ws.Add(x.InnerXml.Trim());
-                            }
+                            ws.Add(wb);
                         }
                     }
                 }
@@ -1239,7 +1236,7 @@ namespace Elderel.ControllerLibrary.WeiboCollect
                     switch (wb.Trim().ToLower())
                     {
                         case "sina":
-                            baseURL.Add("http://api.t.sina.com.cn/");
+                            baseURL.Add(WeiboControl.SinaWeibo.SinaWeiboHandle.BaseUrl);
                             break;
                         default:
                             break;

@@ -22,7 +22,7 @@ namespace Elderel.ControllerLibrary.WeiboControl.SinaWeibo
             _KeyValue = keyValue;
         }
 
-        internal static string BaseUrl
+        public static string BaseUrl
         {
             get
             {
