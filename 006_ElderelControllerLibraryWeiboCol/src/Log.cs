@@ -8,6 +8,7 @@ namespace Elderel.ControllerLibrary.WeiboCollect
         private int m_maxfilesize;
         private int m_maxfilecount;
         private FileInfo m_fileinfo;
+        private static readonly System.Threading.ReaderWriterLock m_writelocker = new System.Threading.ReaderWriterLock();
 
         public Log()
         {
@@ -96,9 +97,7 @@ namespace Elderel.ControllerLibrary.WeiboCollect
         private void CreatLog()
         {
             TextWriter sw = null;
-            // The lock is a fresh local instance on every call, so it does not serialise writes
-            // between threads or Log objects.
-            System.Threading.ReaderWriterLock locker = new System.Threading.ReaderWriterLock();
+            System.Threading.ReaderWriterLock locker = m_writelocker;
 
             try
             {
@@ -129,7 +128,7 @@ namespace Elderel.ControllerLibrary.WeiboCollect
         }
         public void WriteLog(string content)
         {
-            System.Threading.ReaderWriterLock locker = new System.Threading.ReaderWriterLock();
+            System.Threading.ReaderWriterLock locker = m_writelocker;
             TextWriter sw = null;
             try
             {
