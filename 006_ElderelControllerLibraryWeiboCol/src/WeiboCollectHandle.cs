@@ -167,7 +167,7 @@ namespace Elderel.ControllerLibrary.WeiboCollect
                     string param = "count=" + _UserNum;
                     saving = new DefualtSaveXML("Users", file_name, path, param, _UserSaving);
                     // Only "sina" is recognised, compared after trimming and lowercasing.
-                    switch (item.Weibo.Trim().ToLower())
+                    switch ((item.Weibo ?? string.Empty).Trim().ToLower())
                     {
                         case "sina":
                             // Only the first Sina account's key and keyValue are kept; later
