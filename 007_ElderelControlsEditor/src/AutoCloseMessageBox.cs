@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using System.ComponentModel;
+using System.Text;
 
 namespace Elderel.Controls.Editor{
     /// <summary>
@@ -14,6 +15,13 @@ namespace Elderel.Controls.Editor{
         #region 内部方法
         [DllImport("user32.dll", EntryPoint = "PostMessage")]
         public static  extern  int PostMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+        [DllImport("user32.dll")]
+        private static extern uint GetWindowThreadProcessId(IntPtr hWnd, IntPtr lpdwProcessId);
+        private delegate bool EnumThreadWndProc(IntPtr hWnd, IntPtr lParam);
+        [DllImport("user32.dll")]
+        private static extern bool EnumThreadWindows(uint dwThreadId, EnumThreadWndProc lpfn, IntPtr lParam);
+        [DllImport("user32.dll", CharSet = CharSet.Auto)]
+        private static extern int GetClassName(IntPtr hWnd, StringBuilder lpClassName, int nMaxCount);
         /// <summary>
         /// Message number of WM_CLOSE.
         /// </summary>
@@ -52,7 +60,7 @@ namespace Elderel.Controls.Editor{
         #endregion
         #region 处理核心
         /// <summary>
-        /// Posts WM_CLOSE to the given handle after time seconds, once, on a thread-pool thread. A
+        /// Posts WM_CLOSE to the topmost dialog on the given handle's thread after time seconds, once, on a thread-pool thread. A
         /// time of zero fires at once; the period of zero means it never repeats.
         /// </summary>
         public static void AutoClose(IntPtr Handle,long time)
@@ -67,7 +75,13 @@ namespace Elderel.Controls.Editor{
                     {
                         // PostMessage queues the message and returns without waiting, so the pool
                         // thread never blocks on the UI thread.
-                        PostMessage(Handle, WCLOSE, IntPtr.Zero, IntPtr.Zero);
+                        EnumThreadWindows(GetWindowThreadProcessId(Handle, IntPtr.Zero), (w, l) => {
+                            StringBuilder sb = new StringBuilder(16);
+                            GetClassName(w, sb, sb.Capacity);
+                            if (sb.ToString() != "#32770") return true;
+                            PostMessage(w, WCLOSE, IntPtr.Zero, IntPtr.Zero);
+                            return false;
+                        }, IntPtr.Zero);
                     }
                     // The callback disposes its own timer; t is captured by the lambda, so it is
                     // already assigned when the callback runs.
