@@ -682,6 +682,7 @@ namespace Elderel.Controls.Editor
                 // url1 goes in as "1". After SaveFirstSceneImage, which may change it, it names
                 // the jpg file that SaveScenceImage writes.
                 string url1 = "1";
+                memStream.Position = 0;
                 SaveFirstSceneImage(_Project.ProgrammeID, _CurrentScene.SceneID, memStream, ref url1);
                 SaveScenceImage(_Project.ProgrammeID, _CurrentScene.SceneID, GetSenceImage(realpath), url1);
                 projectinfo.UpdateProjectOwner(UserInfo.UserID);
@@ -707,7 +708,7 @@ namespace Elderel.Controls.Editor
                     sw = new StreamWriter(realpath, false, Encoding.UTF8);
                     using (sw)
                     {
-                        string indexpath = DocumentText.Replace(f3DImgInFlashFilePath, flaTodesdir);
+                        string indexpath = _CurrentScene.CurrentContent.Replace(f3DImgInFlashFilePath, flaTodesdir);
                         sw.Write(indexpath);
                         sw.Flush();
                         sw.Close();
@@ -834,6 +835,7 @@ namespace Elderel.Controls.Editor
             byte[] buf = memStream.ToArray();
             memStream.Read(buf, 0, buf.Length);
 
+            memStream.Position = 0;
             return memStream;
 
         }
