@@ -188,21 +188,24 @@ namespace Elderel.Controls.Editor
                 Directory.CreateDirectory(Application.StartupPath + "\\WeathImage");
             }
 
-            Image ig = Image.FromFile(Application.StartupPath + "\\images\\WeatherImg\\new28.png");
-            Graphics g = Graphics.FromImage(ig);
-            // Fonts up to 24 points start drawing at y 45 and larger ones 20 units higher, at y
-            // 25. x is 125 in both cases.
-            if (font.Size <= 24)
-            {
-                g.DrawString(" \r\n", font, new SolidBrush(color), 125, 45);
-            }
-            else
-            {
-                g.DrawString(" \r\n", font, new SolidBrush(color), 125, 25);
-            }
-
             string id = Guid.NewGuid().ToString();
-            ig.Save(Application.StartupPath + "\\WeathImage\\" + id + ".png");
+            using (Image ig = Image.FromFile(Application.StartupPath + "\\images\\WeatherImg\\new28.png"))
+            using (Graphics g = Graphics.FromImage(ig))
+            using (SolidBrush brush = new SolidBrush(color))
+            {
+                // Fonts up to 24 points start drawing at y 45 and larger ones 20 units higher, at y
+                // 25. x is 125 in both cases.
+                if (font.Size <= 24)
+                {
+                    g.DrawString(" \r\n", font, brush, 125, 45);
+                }
+                else
+                {
+                    g.DrawString(" \r\n", font, brush, 125, 25);
+                }
+
+                ig.Save(Application.StartupPath + "\\WeathImage\\" + id + ".png");
+            }
             return Application.StartupPath + "\\WeathImage\\" + id + ".png";
         }
         #endregion
