@@ -91,7 +91,6 @@ namespace Elderel.Controls.Editor
         private void auto_topToolStripMenuItem_Click(object sender, EventArgs e)
         {
             string sid = GetSelectionId();
-            backwardzIndex();
             try
             {
                 if(_ControllerBuilder != null)
