@@ -440,8 +440,12 @@ namespace Elderel.Controls.Editor
 
         private void PayerForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Closing is cancelled and the window only hidden, so the same PayerForm and its
-            // controls can be shown again.
+            // A close by the user is cancelled and the window only hidden, so the same PayerForm
+            // and its controls can be shown again.
+            if (e.CloseReason != CloseReason.UserClosing)
+            {
+                return;
+            }
             e.Cancel = true;
             this.LayerHide();
         }
