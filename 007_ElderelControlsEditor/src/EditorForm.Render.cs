@@ -416,8 +416,8 @@ namespace Elderel.Controls.Editor
                     switch (stringArray[0].ToString())
                     {
                         case "q": doc.execCommand("Italic", false, null); doc.execCommand("italic", false, null); break;
-                        case "c": ((IHTMLTxtRange)doc.selection.createRange()).text = stringArray[1]; break;
-                        case "w": webBrowser.Navigate(stringArray[1]); break;
+                        case "c": if (stringArray.Length > 1) ((IHTMLTxtRange)doc.selection.createRange()).text = stringArray[1]; break;
+                        case "w": if (stringArray.Length > 1) webBrowser.Navigate(stringArray[1]); break;
                         default: break;
                     }
                     // The preview is refreshed only if it is visible, but the change is always
@@ -536,7 +536,7 @@ namespace Elderel.Controls.Editor
 
                     _Zoom = (int)(((double)p.Y / (double)Resolution.Height) * 100);
 
-                    ((mshtml.IHTMLElement)webBrowser.Document.Body.DomElement).parentElement.style.marginLeft = (127 + (Resolution.Width - p.X) / 2) + "px";
+                    ((mshtml.IHTMLElement)webBrowser.Document.Body.DomElement).parentElement.style.marginLeft = (127 + (webBrowser.Width - p.X) / 2) + "px";
                     ((mshtml.IHTMLElement)webBrowser.Document.Body.DomElement).parentElement.style.marginTop = ((webBrowser.Height - p.Y) / 2) + "px";
                     ((mshtml.IHTMLElement)webBrowser.Document.Body.DomElement).parentElement.style.position = "absolute";
                 }
@@ -614,7 +614,7 @@ namespace Elderel.Controls.Editor
                 else
                 {
                     string iSize = getSize(out bRet, out nWidth, out nHeight);
-                    myTT.ToolTipTitle = this._CurrentScene.SizeSolution == null ? MTS.Text : this._CurrentScene.SizeSolution;
+                    myTT.ToolTipTitle = MTS.Text;
                 }
             }
         }
@@ -721,13 +721,15 @@ namespace Elderel.Controls.Editor
         {
             if (ele != null)
             {
+                int zIndex;
+                if (!int.TryParse(text.ToString().Trim(), out zIndex)) return;
                 if (getType(edit) == ConMenu.Filter.type.sublayer)
                 {
-                    ele.style.setAttribute("zIndex", int.Parse(text.ToString().Trim()), 0);
+                    ele.style.setAttribute("zIndex", zIndex, 0);
                 }
                 else if (getType(edit) == ConMenu.Filter.type.object3D)
                 {
-                    ele.style.setAttribute("zIndex", int.Parse(text.ToString().Trim()), 0);
+                    ele.style.setAttribute("zIndex", zIndex, 0);
                 }
                 else
                 {
@@ -738,7 +740,7 @@ namespace Elderel.Controls.Editor
                         if (elcf_clip.getAttribute("lang", 0) == null) continue;
                         if (elcf_clip.getAttribute("class", 0) == null) continue;
                         if ((elcf_clip.getAttribute("lang", 0).ToString().ToLower() == "elementpanel") && (elcf_clip.getAttribute("class", 0).ToString().ToLower() == "cls_clip"))
-                        { elcf_clip.style.setAttribute("zIndex", (int.Parse(text.ToString())), 0); }
+                        { elcf_clip.style.setAttribute("zIndex", zIndex, 0); }
                     }
                 }
                 SetScreenPreview();
@@ -805,12 +807,12 @@ namespace Elderel.Controls.Editor
 
         /// <summary>
         /// Creates and shows a new background library window only when the previous one is
-        /// disposed. Otherwise it closes the current one if it has a handle, and the next click
+        /// disposed or has no handle yet. Otherwise it closes the current one, and the next click
         /// then recreates it.
         /// </summary>
         void manageTemplate_Click(object sender, EventArgs e)
         {
-            if (ontologyForm.IsDisposed)
+            if (ontologyForm.IsDisposed || !ontologyForm.IsHandleCreated)
             {
                 ontologyForm = new OntologyForm();
                 ontologyForm.MaterialType = MaterialType.IMAGE;
