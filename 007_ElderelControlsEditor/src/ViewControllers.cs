@@ -286,6 +286,7 @@ namespace Elderel.Controls.Editor
         {
             if (item != null && _Controllers != null)
             {
+                bool added = false;
                 lock (_LockControllers)
                 {
                     // An item already in the list is ignored, so each item is drawn at most once.
@@ -293,8 +294,12 @@ namespace Elderel.Controls.Editor
                     {
                         _Controllers.Add(item);
                         Debug.WriteLine(STR_ADD + item.ID() + ":" + item.ViewContent());
-                        AddLayerItem(item);
+                        added = true;
                     }
+                }
+                if (added)
+                {
+                    AddLayerItem(item);
                 }
             }
         }
@@ -343,7 +348,7 @@ namespace Elderel.Controls.Editor
                             // gives "item_li_7". GetElementById returns the first match, so two
                             // items with the same ID would both resolve to the first entry.
                             li.Id = STR_ITEM + item.ID();
-                            li.Style = tmpStyle + STR_CENTER;
+                            li.Style = tmpStyle + STR_CENTER + "position: relative;";
                             li.SetAttribute(ATTR_CONTROLLERID, item.ID()); //设置标记
                             li.InnerHtml = item.ViewContent();
                             li.MouseEnter += new HtmlElementEventHandler(ItemSelected);
@@ -523,6 +528,7 @@ namespace Elderel.Controls.Editor
         {
             if (item != null && _Controllers != null)
             {
+                bool removed = false;
                 lock (_LockControllers)
                 {
                     // Removing an item that is not in the list does nothing, so an unknown item
@@ -531,8 +537,12 @@ namespace Elderel.Controls.Editor
                     {
                         _Controllers.Remove(item);
                         Debug.WriteLine(STR_DEL + item.ID() + ":" + item.ViewContent());
-                        RemoveLayerItem(item);
+                        removed = true;
                     }
+                }
+                if (removed)
+                {
+                    RemoveLayerItem(item);
                 }
             }
         }
