@@ -39,9 +39,8 @@ namespace Elderel.Core.Command
             switch (method)
             {
                 case "GetValue":
-                    // The value that is read is thrown away. Execute always returns null, whatever
-                    // the method.
-                    GetValue(args[1].ToString());
+                    // The value that is read is returned. Other methods return null.
+                    retObj = GetValue(args[1].ToString());
                     break;
                 case "SetValue":
                     SetValue(args[1].ToString(), args[2].ToString());
