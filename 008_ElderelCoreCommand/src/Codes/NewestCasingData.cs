@@ -652,7 +652,7 @@ namespace Elderel.Core.Command.Codes
             jsontemplatel = "{" + string.Format(jsontemplatel, 
                 data.BeginTime.ToString("yyyy-MM-dd HH:mm:ss"), 
                 data.EndTime.ToString("yyyy-MM-dd HH:mm:ss"),
-                name) + "}";
+                PlayCalendarHandle.JsonEscape(name)) + "}";
             return jsontemplatel;
         }
         /// <summary>

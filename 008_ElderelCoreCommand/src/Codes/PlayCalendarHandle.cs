@@ -16,8 +16,8 @@ namespace Elderel.Core.Command.Codes
         /// <returns></returns>
         public static string ToJSON(DateTime date, string stype, string sid)
         {
-            // The name is inserted into the JSON without escaping, so quotes in a project or
-            // player name produce invalid JSON.
+            // The type, id and name are escaped before being inserted into the JSON, so quotes in a
+            // project or player name keep the JSON valid.
             string format = "\"Type\":\"{0}\",\"ID\":\"{1}\",\"Name\":\"{2}\",\"item\":[{3}]";
             string name = string.Empty;
             string items = string.Empty;
@@ -91,7 +91,19 @@ namespace Elderel.Core.Command.Codes
                     }
                     break;
             }
-            return "{" + string.Format(format, stype, sid, name, items) + "}";
+            return "{" + string.Format(format, JsonEscape(stype), JsonEscape(sid), JsonEscape(name), items) + "}";
+        }
+
+        /// <summary>
+        /// JSON 字符串转义
+        /// </summary>
+        internal static string JsonEscape(string value)
+        {
+            if (value == null)
+            {
+                return value;
+            }
+            return value.Replace("\\", "\\\\").Replace("\"", "\\\"");
         }
 
         /// <summary>
