@@ -89,15 +89,15 @@ namespace Elderel.Core.Command
                     break;
 
                 case "CreateProjectProperty":
-                    // A non-null args[5] selects the nine-argument schedule overload. Otherwise
+                    // More than six arguments select the nine-argument schedule overload. Otherwise
                     // the five-argument form is used, which has timeType before filePath.
-                    if (args[5] != null)
+                    if (args.Length > 6)
                     {
                         CreateProjectProperty((bool)args[1], (bool)args[2], args[3].ToString(), (DataTable)args[4], args[5].ToString(), args[6].ToString(), args[7].ToString(), args[8].ToString(), args[9].ToString());
                     }
                     else
                     {
-                        CreateProjectProperty((bool)args[1], args[2].ToString(), args[3].ToString(), args[4].ToString(), args[5].ToString());
+                        CreateProjectProperty((bool)args[1], args[2].ToString(), args[3].ToString(), args[4].ToString(), Convert.ToString(args[5]));
                     }
                     break;
 
@@ -140,9 +140,10 @@ namespace Elderel.Core.Command
                 {
                     Directory.CreateDirectory(string.Format("{0}{1}",
                         sTargetPath, sSFileName.Replace(sourcePath, "")));
-                    // The recursion passes the subfolder as the new source but keeps the same
-                    // target, so each level strips only its own prefix.
-                    CopySourceDir(sSFileName, sTargetPath);
+                    // The recursion passes the subfolder as the new source and the matching
+                    // target subfolder, so each level strips only its own prefix.
+                    CopySourceDir(sSFileName, string.Format("{0}{1}",
+                        sTargetPath, sSFileName.Replace(sourcePath, "")));
                 }
             }
         }
@@ -340,8 +341,8 @@ namespace Elderel.Core.Command
                     }
                     #endregion
                     #endregion
-                    // Playlist sources are rewritten to AllRes/<name>, but the playlist is written
-                    // to targetPath itself.
+                    // Playlist sources are rewritten to AllRes/<name>; the playlist is written to
+                    // targetPath itself and the page link is pointed at it.
                     videoFileList = Tools.Instance().GetMidStrEX(resCon, ".FileName = \"", "\"");//首先尝试获取flash中的视频路径
 
                     videArrayList.AddRange(videoFileList);
@@ -375,6 +376,7 @@ namespace Elderel.Core.Command
                         {
                             sWriterVideo.Write(videoContainer);
                         }
+                        resCon = resCon.Replace(videoFileName, Path.GetFileName(videoFileName));
                         #endregion
                     }
                     #region 处理音频及背景图
