@@ -87,8 +87,9 @@ namespace Elderel.Core.Command
                     break;
                 case "GetProjectFormInfo":
                     // GetProjectFormInfo returns a table, so it is wrapped in the DataSet here to
-                    // keep the return type the same for every command.
-                    ds.Tables.Add(GetProjectFormInfo());
+                    // keep the return type the same for every command. The table is shared, so
+                    // each DataSet gets a copy of it.
+                    ds.Tables.Add(GetProjectFormInfo().Copy());
                     break;
                 case "GetProjectName":
                     ds = GetProjectName();
@@ -387,9 +388,12 @@ namespace Elderel.Core.Command
             ProjectTableInfo.Clear();
 
             //编辑那弹出的时间类型需要由date类型转换至datetime类型
-            ProjectTableInfo.Columns.Add(new DataColumn("PJ_UPDATE_DATE_D", typeof(DateTime)));
-            ProjectTableInfo.Columns.Add(new DataColumn("PJ_ValidityTime_D", typeof(DateTime)));
-            ProjectTableInfo.Columns.Add(new DataColumn("PJ_AUDIT_STATUS_Count", typeof(string)));
+            if (!ProjectTableInfo.Columns.Contains("PJ_UPDATE_DATE_D"))
+                ProjectTableInfo.Columns.Add(new DataColumn("PJ_UPDATE_DATE_D", typeof(DateTime)));
+            if (!ProjectTableInfo.Columns.Contains("PJ_ValidityTime_D"))
+                ProjectTableInfo.Columns.Add(new DataColumn("PJ_ValidityTime_D", typeof(DateTime)));
+            if (!ProjectTableInfo.Columns.Contains("PJ_AUDIT_STATUS_Count"))
+                ProjectTableInfo.Columns.Add(new DataColumn("PJ_AUDIT_STATUS_Count", typeof(string)));
             foreach (DataRow pinfo in dtProject.Rows)
             {
                 DataRow itemProject = ProjectTableInfo.NewRow();
