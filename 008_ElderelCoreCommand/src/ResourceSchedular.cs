@@ -333,9 +333,9 @@ namespace Elderel.Core.Command
         public DataTable GetPlayScheduleByType(string type)
         {
             DataSet ds;
-            // Results are ordered by time(PC_TIME_START) so slots come out in clock order; a plain
-            // text sort would put "10:00" before "9:00".
-            string strSql = string.Format("SELECT * FROM eb_project_cycle WHERE PC_PJ_ID = '{0}' AND PC_STATE= '{1}' ORDER BY time(PC_TIME_START)", EscapeSql(fCid), EscapeSql(type));
+            // Results are ordered by the numeric hour of PC_TIME_START, then the text, so slots come
+            // out in clock order; a plain text sort would put "10:00" before "9:00".
+            string strSql = string.Format("SELECT * FROM eb_project_cycle WHERE PC_PJ_ID = '{0}' AND PC_STATE= '{1}' ORDER BY CAST(PC_TIME_START AS INTEGER), PC_TIME_START", EscapeSql(fCid), EscapeSql(type));
             ds = Sqlite.ExecuteDateSet(strSql);
             return ds.Tables[0];
         }
@@ -351,7 +351,7 @@ namespace Elderel.Core.Command
             // characters, spaces, commas and parentheses falls back to start-time order. A null
             // order also takes the default.
             if (order == null || !Regex.IsMatch(order, @"^[\w\s,()]+$"))
-                order = "time(PC_TIME_START)";
+                order = "CAST(PC_TIME_START AS INTEGER), PC_TIME_START";
             string strSql = string.Format("SELECT * FROM eb_project_cycle WHERE PC_PJ_ID = '{0}' AND PC_STATE= '{1}' ORDER BY {2} ", EscapeSql(fCid), EscapeSql(type), order);
             ds = Sqlite.ExecuteDateSet(strSql);
             return ds.Tables[0];
@@ -365,7 +365,7 @@ namespace Elderel.Core.Command
             DataSet ds;
             // Only the first three characters of PC_CYCLE_NAME are compared, so "Mon" matches a
             // stored "Monday"; the argument has to be the three-letter form to match.
-            string strSql = string.Format("SELECT * FROM eb_project_cycle WHERE PC_PJ_ID = '{0}' AND substr(PC_CYCLE_NAME,1,3)='{1}' ORDER BY time(PC_TIME_START)", EscapeSql(fCid), EscapeSql(shortDaysName));
+            string strSql = string.Format("SELECT * FROM eb_project_cycle WHERE PC_PJ_ID = '{0}' AND substr(PC_CYCLE_NAME,1,3)='{1}' ORDER BY CAST(PC_TIME_START AS INTEGER), PC_TIME_START", EscapeSql(fCid), EscapeSql(shortDaysName));
             ds = Sqlite.ExecuteDateSet(strSql);
             return ds.Tables[0];
         }
