@@ -52,10 +52,12 @@ namespace Elderel.Core.Command
             switch (source)
             {
                 case "InsertScreenRate":
-                    // The DataTable is passed as the single element of the params array.
-                    // InsertScreenRate then indexes it as args[0..7], so args[1] is out of range,
-                    // the call returns false and the row is never inserted.
-                    result = InsertScreenRate((DataTable)args[2]);
+                    // The values of each row are passed as the params array, in column order,
+                    // so InsertScreenRate reads them as args[0..7].
+                    bool inserted = true;
+                    foreach (DataRow row in ((DataTable)args[2]).Rows)
+                        inserted = InsertScreenRate(row.ItemArray) && inserted;
+                    result = inserted;
                     break;
                 default:
                     break;
