@@ -143,7 +143,16 @@ namespace Elderel.Core.Command
             }
             finally
             {
-
+                if (myClientWeb != null)
+                {
+                    if (myClientWeb.Client != null)
+                    {
+                        if (myClientWeb.Client.Client != null)
+                            myClientWeb.Client.Client.Close();
+                        myClientWeb.Client.Close();
+                    }
+                    myClientWeb = null;
+                }
             }
         }
 
