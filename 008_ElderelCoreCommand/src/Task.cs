@@ -151,7 +151,7 @@ namespace Elderel.Core.Command
                         // Only type "2" players get this server-relative path. Other players
                         // receive the bare zip file name.
                         string ZipFileName = string.Format(@"/project/ZipProjectPage/{0}/{1}", Request["ProjectId"].ToString(), Request["ZipFileName"].ToString());
-                        taskCreate.AddParam("Server", "http://localhost:9090/OnlineServer");
+                        taskCreate.AddParam("Server", string.Format("http://{0}:9090/OnlineServer", Tools.Instance().GetIp()));
                         string PublishId = Request["ZipFileName"].ToString();
                         // The publish id is the zip name without its last extension, e.g.
                         // "abc.1.zip" gives "abc.1". A name without a dot makes LastIndexOf return
