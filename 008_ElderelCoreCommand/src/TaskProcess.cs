@@ -212,11 +212,10 @@ namespace Elderel.Core.Command
                 Dictionary<string,string> dic = new Dictionary<string,string>();
                 ArrayList array = new ArrayList();
 
-                // Unlike the full-send overload, an empty VideoList still adds one empty entry
-                // here, and duplicates are kept.
+                // Unlike the full-send overload, duplicates are kept here.
                 foreach (string PathVideo in VideoList.Split('*'))
                 {
-                    array.Add(PathVideo);
+                    if (PathVideo.Trim() != "") array.Add(PathVideo);
                 }
 
                 array.Add(Application.StartupPath + @"\Project\ZipProjectPage\" + ProjectId + @"\" + ZipName);
@@ -224,8 +223,9 @@ namespace Elderel.Core.Command
                 foreach (string stfInfo in stfsInfo)
                 {
                     string filename = stfInfo.Split('*')[0].ToString();
+                    bool matched = false;
                     // Maps the reported bare file name back to its full local path. Each path is
-                    // removed once it matches, so the loop at 210 only sees files the terminal did
+                    // removed once it matches, so the loop below only sees files the terminal did
                     // not report.
                     foreach (object array_obj in array)
                     {
@@ -233,13 +233,18 @@ namespace Elderel.Core.Command
                         {
                             filename = array_obj.ToString();
                             array.Remove(array_obj);
+                            matched = true;
                             break;
                         }
                     }
+                    if (!matched)
+                    {
+                        continue;
+                    }
                     string length = stfInfo.Split('*')[1].ToString();
                     System.IO.FileInfo file = new FileInfo(filename);
-                    // If the name matched no known path, FileInfo resolves it against the working
-                    // directory. A missing file makes Length throw.
+                    // Names that match no known path are skipped above. A missing file makes
+                    // Length throw.
                     if (file.Length == long.Parse(length))
                     {
                         continue;
