@@ -160,11 +160,11 @@ namespace ToolControl
             {
                 try
                 {
-                    // The stream is closed as soon as FromStream returns, yet GDI+ expects the
-                    // stream to stay open for the life of the Image. The fallbacks below retry
+                    // The stream is left open, as GDI+ expects the stream to stay open for the
+                    // life of the Image. The fallbacks below retry
                     // with fewer checks, and the last one returns a clone of the input, so the
                     // caller always gets a new image.
-                    using (Stream ms = new MemoryStream(srcBitmap))
+                    Stream ms = new MemoryStream(srcBitmap);
                     {
                         return Image.FromStream(ms, true, true);
                     }
@@ -172,7 +172,7 @@ namespace ToolControl
                 catch {
                     try
                     {
-                        using (Stream ms = new MemoryStream(srcBitmap))
+                        Stream ms = new MemoryStream(srcBitmap);
                         {
                             return Image.FromStream(ms, true);
                         }
@@ -181,7 +181,7 @@ namespace ToolControl
                     {
                         try
                         {
-                            using (Stream ms = new MemoryStream(srcBitmap))
+                            Stream ms = new MemoryStream(srcBitmap);
                             {
                                 return Image.FromStream(ms);
                             }
