@@ -162,7 +162,7 @@ namespace Elderel.Core.Command
         {
             DeleteTempDir(sPath);
             if (bDelSelf)
-                Directory.Delete(sPath);
+                Directory.Delete(sPath, true);
         }
 
         public void deleteFile(DirectoryInfo path)
