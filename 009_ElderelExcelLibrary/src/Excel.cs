@@ -451,7 +451,7 @@ namespace Elderel.ExcelLibrary
             {
             }
 
-            HTMLImgClass h = range.item(0) as HTMLImgClass;
+            HTMLImgClass h = range != null ? range.item(0) as HTMLImgClass : null;
             if (h != null)
             {
                 string vid = h.id;
@@ -459,7 +459,7 @@ namespace Elderel.ExcelLibrary
                 // from which the Script element id is built.
                 string id = GetID(vid);
                 //基础元素
-                HtmlElement hm = Document.GetElementById(id);
+                HtmlElement hm = Document.GetElementById(id + "Img");
                 //原style
 
                 if (hm != null)

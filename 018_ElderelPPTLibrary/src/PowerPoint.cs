@@ -437,7 +437,7 @@ namespace Elderel.PPTLibrary
             {
                 string host_id = imgClass.id;
                 string id = this.GetID(host_id);
-                HtmlElement element = this.Document.GetElementById(id);
+                HtmlElement element = this.Document.GetElementById(id + "Img");
                 if (element != null)
                 {
                     string oldStyle = element.Style;
