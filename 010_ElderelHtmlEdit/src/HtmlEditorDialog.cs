@@ -25,6 +25,10 @@ namespace Elderel.HtmlEdit
         #region Components
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                this.ClearOverTimer();
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
@@ -273,8 +277,7 @@ namespace Elderel.HtmlEdit
         {
             if (this.wbwr_show.DocumentText == this.rtbx_edit.Text)
             {
-                this.btn_action.Enabled = false;
-                this.btn_confirm.Enabled = false;
+                this.ButtonEnable(false);
             }
         }
         private void OverTimeCallback(object state)
