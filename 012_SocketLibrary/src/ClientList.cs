@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
 
@@ -20,7 +21,7 @@ namespace SocketLibrary
                 return false;
             for (int i = fRemoteClients.Count - 1; i >= 0; i--)
             {
-                if (fRemoteClients[i].client.Client.RemoteEndPoint.ToString() == ClientIP)
+                if (EndPointOf(fRemoteClients[i]) == ClientIP)
                 {
                     if (fRemoteClients[i].client != null)
                     {
@@ -32,6 +33,18 @@ namespace SocketLibrary
                 }
             }
             return true;
+        }
+
+        private static string EndPointOf(SocketInfo Info)
+        {
+            try
+            {
+                if (Info.client == null || Info.client.Client == null || Info.client.Client.RemoteEndPoint == null)
+                    return null;
+                return Info.client.Client.RemoteEndPoint.ToString();
+            }
+            catch (ObjectDisposedException) { return null; }
+            catch (SocketException) { return null; }
         }
 
         public static List<SocketInfo> RemoteClients
