@@ -96,7 +96,7 @@ namespace SocketLibrary
         public override string ToString()
         {
             return String.Format("<protocol><Data SendType=\"{0}\" SendLength=\"{1}\" FileName=\"{2}\" FileStartIndex=\"{3}\" MarkID=\"{4}\" AsName=\"{5}\" FileCount=\"{6}\" CurrentNum=\"{7}\" /></protocol>",
-                fSendType, fFileLength, fFileName, fFileStartIndex, fMarkID, fAsName, fFileCount, fCurrentNum);
+                fSendType, fFileLength, System.Security.SecurityElement.Escape(fFileName), fFileStartIndex, fMarkID, System.Security.SecurityElement.Escape(fAsName), fFileCount, fCurrentNum);
         }
     }
 }
