@@ -35,7 +35,7 @@ namespace SocketLibrary
             return true;
         }
 
-        private static string EndPointOf(SocketInfo Info)
+        internal static string EndPointOf(SocketInfo Info)
         {
             try
             {

@@ -22,7 +22,8 @@ namespace SocketLibrary
             foreach (SocketInfo s in ClientList.RemoteClients)
             {
 
-                if (s.client.Client.RemoteEndPoint.ToString().IndexOf(IP) != -1)
+                string endPoint = ClientList.EndPointOf(s);
+                if (endPoint != null && (endPoint == IP || endPoint.StartsWith(IP + ":", StringComparison.Ordinal) || endPoint.StartsWith("[" + IP + "]", StringComparison.Ordinal)))
                 {
                     s.SendMessage(Order, MessageType.Order, TaskId);
                     break;
