@@ -88,11 +88,12 @@ namespace SocketLibrary
         /// <param name="ar">IAsyncResult,数据载体,可获取多种信息</param>
         public void DoAcceptTcpClientCallback(IAsyncResult ar)
         {
+            TcpListener listener = (TcpListener)ar.AsyncState;
+            TcpClient client = null;
             try
             {
-                TcpListener listener = (TcpListener)ar.AsyncState;
                 //获取客户端,服务器端会启动为此客户端服务的线程
-                TcpClient client = listener.EndAcceptTcpClient(ar);
+                client = listener.EndAcceptTcpClient(ar);
 
                 //加入到客户端集合
                 SocketInfo clientSocket = new SocketInfo(client);
@@ -100,13 +101,22 @@ namespace SocketLibrary
 
                 //激发OnAccept事件  
                 if (fOnAccept != null) fOnAccept(clientSocket);
+            }
+            catch (Exception err)
+            {
+                if (client != null) client.Close();
 
+                Log log = new Log();
+                log.WriteLog(err.Message);
+            }
+
+            try
+            {
                 //异步开始监听，等待新的客户端请求
                 listener.BeginAcceptTcpClient(new AsyncCallback(DoAcceptTcpClientCallback), listener);
             }
             catch (Exception err)
             {
-
                 Log log = new Log();
                 log.WriteLog(err.Message);
             }
