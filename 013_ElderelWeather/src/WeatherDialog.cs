@@ -615,6 +615,8 @@ namespace Elderel.Weather
             if (dr != null)
             {
                 code = dr.Row["CODE_VALUE"].ToString();
+                this.cityName = dr.Row["CODE_CITY"].ToString();
+                proviceName = dr.Row["CODE_PROVIDE"].ToString();
             }
             var text = textBox1.Text.Trim();
             if (!string.IsNullOrEmpty(text))
@@ -626,7 +628,7 @@ namespace Elderel.Weather
             string cityName;
             // When the province and city have the same name, only that name is sent; otherwise
             // "Province - City" is sent. this.cityName is only assigned when a city row is
-            // selected.
+            // selected or a typed name matches a city.
             if (proviceName.Trim() == this.cityName.Trim())
             {
                 cityName = Uri.EscapeDataString(this.cityName);
@@ -674,9 +676,11 @@ namespace Elderel.Weather
                 var row = data.Select(string.Format("CODE_CITY_EN='{0}' or CODE_CITY='{0}'", cityname.Replace("'", "''")));
                 if (row.Length > 0)
                 {
-                    // Also writes the field, so the matched code stays as the fallback for later
-                    // lookups.
+                    // Also writes the fields, so the matched code stays as the fallback for later
+                    // lookups and the city and province names match that code.
                     code = row[0]["CODE_VALUE"].ToString();
+                    this.cityName = row[0]["CODE_CITY"].ToString();
+                    proviceName = row[0]["CODE_PROVIDE"].ToString();
                 }
                 return code;
             }
@@ -789,6 +793,7 @@ namespace Elderel.Weather
             if (!string.IsNullOrEmpty(text))
             {
                 code = GetCodeByName(text);
+                provicename = proviceName;
             }
             string cityName;
             if (provicename.Trim() == this.cityName.Trim())
