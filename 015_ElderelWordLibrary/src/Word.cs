@@ -422,6 +422,7 @@ namespace Elderel.WordLibrary
             }
             // The update acts only when the current selection is a control range whose first item
             // is an image.
+            if (rangecontorl == null) return;
             mshtml.HTMLImgClass clickedImgElement = (rangecontorl.item(0)) as mshtml.HTMLImgClass;
             if (clickedImgElement != null)
             {
@@ -429,8 +430,8 @@ namespace Elderel.WordLibrary
                 // GetID strips the suffix, for example "word3Img" becomes "word3". That prefix
                 // finds the other parts of the block.
                 string dif2 = GetID(dif);
-                // dif2 carries no suffix, so this looks up an element whose id is the bare prefix.
-                HtmlElement trg = Document.GetElementById(dif2);
+                // dif2 carries no suffix, so the placeholder image is looked up by the prefix plus "Img".
+                HtmlElement trg = Document.GetElementById(dif2 + "Img");
                 if (trg != null)
                 {
                     string trgStyle = trg.Style;
