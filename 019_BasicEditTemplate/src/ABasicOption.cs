@@ -117,7 +117,7 @@ namespace BasicEditTemplate
                         try
                         {
                             SerializeHandle.BinarySerialize(ms, obj);
-                            ary = ms.GetBuffer();
+                            ary = ms.ToArray();
                         }
                         catch
                         {
