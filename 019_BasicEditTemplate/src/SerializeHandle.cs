@@ -59,6 +59,7 @@ namespace BasicEditTemplate
             }
             catch
             {
+                throw;
             }
         }
 
@@ -98,6 +99,7 @@ namespace BasicEditTemplate
             }
             catch
             {
+                throw;
             }
         }
 
@@ -138,6 +140,7 @@ namespace BasicEditTemplate
             }
             catch
             {
+                throw;
             }
         }
 
