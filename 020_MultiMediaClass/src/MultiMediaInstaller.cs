@@ -478,10 +478,11 @@ namespace MultiMediaClass
             try
             {
                 string sFilePath = System.IO.Path.Combine(Context.Parameters["targetdir"].ToString(), "Control\\RegAsm.exe");
+                string sDllPath = System.IO.Path.Combine(Context.Parameters["targetdir"].ToString(), "Control\\Microsoft.mshtml.dll");
                 // Unregisters the assembly with the RegAsm in the Control folder, then registers
                 // it again.
-                ProcessCmd(sFilePath, "Microsoft.mshtml.dll /u");
-                ProcessCmd(sFilePath, "Microsoft.mshtml.dll");
+                ProcessCmd(sFilePath, "\"" + sDllPath + "\" /u");
+                ProcessCmd(sFilePath, "\"" + sDllPath + "\"");
             }
             catch
             { }
