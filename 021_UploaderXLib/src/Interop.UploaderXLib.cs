@@ -390,11 +390,31 @@ namespace UploaderXLib
 			m_ConnectionPointContainer = (IConnectionPointContainer)container;
 		}
 
+		/// <summary>
+		/// Unadvises every sink still listed and releases the connection point, as the last
+		/// remove would.
+		/// </summary>
 		public void Dispose ()
 		{
-			// Runs the Finalize method found by reflection so explicit disposal does the same
-			// cleanup, then suppresses the finalizer so the GC does not run it a second time.
-			GetType ().GetMethod ("Finalize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke (this, null);
+			lock (this)
+			{
+				if (m_ConnectionPoint != null)
+				{
+					try
+					{
+						foreach (_IFileItemEvents_SinkHelper sink in m_aEventSinkHelpers)
+						{
+							m_ConnectionPoint.Unadvise (sink.m_dwCookie);
+						}
+					}
+					finally
+					{
+						Marshal.ReleaseComObject (m_ConnectionPoint);
+						m_ConnectionPoint = null;
+						m_aEventSinkHelpers = null;
+					}
+				}
+			}
 			GC.SuppressFinalize (this);
 		}
 	}
@@ -907,12 +927,30 @@ namespace UploaderXLib
 		}
 
 		/// <summary>
-		/// Runs the reflected Finalize for explicit disposal, then keeps the GC from calling it
-		/// again.
+		/// Unadvises every sink still listed and releases the connection point, as the last
+		/// remove would.
 		/// </summary>
 		public void Dispose ()
 		{
-			GetType ().GetMethod ("Finalize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke (this, null);
+			lock (this)
+			{
+				if (m_ConnectionPoint != null)
+				{
+					try
+					{
+						foreach (_IUploadControlEvents_SinkHelper sink in m_aEventSinkHelpers)
+						{
+							m_ConnectionPoint.Unadvise (sink.m_dwCookie);
+						}
+					}
+					finally
+					{
+						Marshal.ReleaseComObject (m_ConnectionPoint);
+						m_ConnectionPoint = null;
+						m_aEventSinkHelpers = null;
+					}
+				}
+			}
 			GC.SuppressFinalize (this);
 		}
 	}
