@@ -312,11 +312,37 @@ namespace UploaderXLib
         }
 
         /// <summary>
-        /// Sinks are unadvised and the connection point is released only by the remove_ methods.
-        /// This method does neither.
+        /// Unadvises every sink still listed and releases the connection point, as the last
+        /// remove_ call would.
         /// </summary>
         public void Dispose()
         {
+            System.Threading.Monitor.Enter(this);
+            try
+            {
+                if (m_ConnectionPoint != null)
+                {
+                    try
+                    {
+                        int count = m_aEventSinkHelpers.Count;
+                        for (int i = 0; i < count; i++)
+                        {
+                            _IUConnectionEvents_SinkHelper helper = (_IUConnectionEvents_SinkHelper)m_aEventSinkHelpers[i];
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                        }
+                    }
+                    finally
+                    {
+                        Marshal.ReleaseComObject(m_ConnectionPoint);
+                        m_ConnectionPoint = null;
+                        m_aEventSinkHelpers = null;
+                    }
+                }
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(this);
+            }
             GC.SuppressFinalize(this);
         }
     }
