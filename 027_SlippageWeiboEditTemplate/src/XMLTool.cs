@@ -97,9 +97,8 @@ namespace SlippageWeiboEditTemplate
             }
             foreach (XmlNode n in removes)
             {
-                // RemoveChild accepts only direct children of node; deeper matches throw
-                // ArgumentException.
-                node.RemoveChild(n);
+                // Each match is removed from its own parent, so deeper matches are removed too.
+                n.ParentNode.RemoveChild(n);
             }
         }
 
