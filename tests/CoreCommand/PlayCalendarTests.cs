@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Data;
+using System.Linq;
 using Elderel.Core.Command;
 using Elderel.Core.Command.Codes;
 using Elderel.Core.Facade;
@@ -45,6 +47,27 @@ namespace Elderel.Tests.CoreCommand
                 + "{\"StartTime\":\"2030-01-07 12:00:00\", \"EndTime\":\"2030-01-07 14:00:00\", \"ProjectName\":\"Beta\"}]}", json);
             Assert.Contains("\"ScheduleStruct\":[{\"StartTime\":\"2030-01-08 08:00:00\", \"EndTime\":\"2030-01-08 12:00:00\", \"ProjectName\":\"Alpha\"}]}", json);
             Assert.Contains("{\"Date\":\"2030-01-13\",\"WeekDay\":\"Sunday\",\"Note\":\"\",\"ScheduleStruct\":[]}]}", json);
+        }
+
+        [Fact]
+        public void QuotesInThePlayerAndProjectNamesKeepTheJsonValid()
+        {
+            string playerId = CoreDatabase.NewId();
+            CoreDatabase.Execute("INSERT INTO EB_PLAYER (PY_ID, PY_NAME, PY_IP, PY_PORT, PY_OS_TYPE) VALUES (@p0, 'Hall \"A\"', '127.0.0.1', '10000', '1')", playerId);
+            Release(playerId, "Al\"pha", "Mon|08:00,12:00&Tue|&Wed|&Thu|&Fri|&Sat|&Sun|");
+
+            string json = PlayCalendarHandle.ToJSON(new DateTime(2030, 1, 7), "1", playerId);
+            Assert.Contains("\"Name\":\"Hall \\\"A\\\"\",\"item\":[", json);
+            Assert.Contains("\"ProjectName\":\"Al\\\"pha\"}", json);
+        }
+
+        [Fact]
+        public void TheDaysSlotsComeInClockOrder()
+        {
+            string projectId = EbFacade.ExecuteEasy("Project", "ReturnInsertNewProjectName", "", "P" + CoreDatabase.NewId(), "800*600", "").ToString();
+            PlayScheduler scheduler = new PlayScheduler(projectId);
+            Assert.True(scheduler.savePlaySchedule("0", "0", "Day", "Monday", "10:00,11:00$9:00,10:00$8:00,9:00"));
+            Assert.Equal(new[] { "8:00", "9:00", "10:00" }, scheduler.GetPlayScheduleByType("Day").Rows.Cast<DataRow>().Select(r => r["PC_TIME_START"].ToString()));
         }
     }
 }

@@ -46,6 +46,10 @@ namespace Elderel.Tests.CoreCommand
             DataRow row = form.Rows.Cast<DataRow>().Single(r => r["PJ_ID"].ToString() == projectId);
             Assert.Equal(2, row["PJ_ITEM_COUNT"]);
             Assert.Equal(20, row["PJ_PLAY_TIME"]);
+
+            // The project list loads again through the same command.
+            form = (DataTable)((DataSet)EbFacade.ExecuteSelect("ProjectInfo", "GetProjectFormInfo", projectId, "")).Tables[0];
+            Assert.Equal(2, form.Rows.Cast<DataRow>().Single(r => r["PJ_ID"].ToString() == projectId)["PJ_ITEM_COUNT"]);
         }
     }
 }

@@ -47,6 +47,8 @@ namespace Elderel.Tests.CoreCommand
 
             string taskId = CoreDatabase.Scalar("SELECT TK_ID FROM EB_TASK WHERE TK_PY_ID = @p0 AND TK_TYPE = 'Release'", playerId).ToString();
             Assert.Equal("secret", CoreDatabase.Scalar("SELECT TKP_VALUE FROM EB_TASK_PARAM WHERE TKP_TK_ID = @p0 AND TKP_NAME = 'ZipPassword'", taskId));
+            // The player downloads from this machine's address, not from its own loopback.
+            Assert.Equal("http://" + Tools.Instance().GetIp() + ":9090/OnlineServer", CoreDatabase.Scalar("SELECT TKP_VALUE FROM EB_TASK_PARAM WHERE TKP_TK_ID = @p0 AND TKP_NAME = 'Server'", taskId));
             Assert.Equal(1L, CoreDatabase.Scalar("SELECT COUNT(*) FROM EB_PROJECT_RELEASE WHERE PR_PY_ID = @p0 AND PR_PJ_ID = @p1 AND PR_LAST_TIME IS NOT NULL", playerId, projectId));
 
             // The player stores what it receives under Project\<project name>, and its reply

@@ -217,6 +217,16 @@ namespace Elderel.Tests.Editor
         }
 
         [Fact]
+        public void TheBringToTopButtonWithNothingSelectedLeavesTheEditorOpen()
+        {
+            using (OpenedProject project = new OpenedProject())
+            {
+                Assert.Equal(0, Click(project.Editor, "auto_topToolStripMenuItem_Click"));
+                Assert.False(project.Editor.IsDisposed);
+            }
+        }
+
+        [Fact]
         public void TheLayerButtonHidesAndShowsTheLayerWindow()
         {
             using (OpenedProject project = new OpenedProject())

@@ -19,12 +19,14 @@ namespace Elderel.Tests.Plugins
             EditorUtil.Instance.EditorForm = null;
             T form = null;
             int after = 0;
+            // A dialog an earlier test left open is not the one this click opens.
+            var open = Application.OpenForms.OfType<T>().ToList();
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 if (form == null)
                 {
-                    form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                    form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && !open.Contains(f));
                     if (form != null) work(form);
                 }
                 else if (form.Visible && ++after > 100)

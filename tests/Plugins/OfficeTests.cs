@@ -30,6 +30,15 @@ namespace Elderel.Tests.Plugins
             }
         }
 
+        [Fact]
+        public void UpdateWithNoPlaceholderSelectedDoesNothing()
+        {
+            foreach (BaseController plugin in new BaseController[] { new ExcelLibrary.Excel(), new WordLibrary.Word(), new PPTLibrary.PowerPoint() })
+            {
+                plugin.Update(null);
+            }
+        }
+
         private static void RefusesNoFileAndReportsAFailedConversion(Form dialog, string title)
         {
             dialog.Show();

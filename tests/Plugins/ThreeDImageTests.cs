@@ -32,6 +32,37 @@ namespace Elderel.Tests.Plugins
         }
 
         [Fact]
+        public void AnImageMovedUpKeepsItsNameAndTitle()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "3d" + Tests.CoreCommand.CoreDatabase.NewId());
+            string[] images = { Path.Combine(dir, "sea.png"), Path.Combine(dir, "hill.png"), Path.Combine(dir, "sky.png") };
+            var form = new _3DImageForm();
+            form.Show();
+            form.txtImagesSrc.Text = string.Join("*", images);
+            MessageBoxes.Find<ListBox>(form, "lstbxOrder").SelectedIndex = 2;
+            MessageBoxes.Find<Button>(form, "btnUp").PerformClick();
+            MessageBoxes.Find<Button>(form, "btnSubmit").PerformClick();
+
+            Assert.Equal(string.Join("*", images[0], images[2], images[1]), form.Component.FilePath);
+            Assert.Equal(new[] { "1 sea.png sea", "2 sky.png sky", "3 hill.png hill" },
+                form.FinalImg3Ds.Select(i => i.Id + " " + i.ImgName + " " + i.ImgTitle));
+        }
+
+        [Fact]
+        public void CancellingTheInsertKeepsTheGalleryOfThePage()
+        {
+            var plugin = new _3DImage._3DImage();
+            var builder = Modal.Builder(plugin);
+            IControllerConcourseItem gallery = builder.NewControllerItem(plugin);
+            builder.EffectiveNewControllerItem(gallery);
+            builder.Concourse().AddItem(gallery);
+
+            Modal.Drive<_3DImageForm>(() => plugin.Insert(null), d => MessageBoxes.Find<Button>(d, "btnCancel").PerformClick());
+
+            Assert.Same(gallery, Assert.Single(Modal.Items(builder, plugin)));
+        }
+
+        [Fact]
         public void NoImagesClosesAsCancel()
         {
             var form = new _3DImageForm();

@@ -193,6 +193,14 @@ namespace Elderel.Tests.Plugins001
         }
 
         [Fact]
+        public void FlashAndVideo_UpdateWithNoElementSelectedOpensNoDialog()
+        {
+            new flash().Update(null);
+            new video().Update(null);
+            Assert.Empty(Application.OpenForms.OfType<FlashDialog>().Where(f => f.Visible));
+        }
+
+        [Fact]
         public void FlashDialog_OpensWithNoFileChosen()
         {
             var dialog = new FlashDialog();
@@ -226,6 +234,16 @@ namespace Elderel.Tests.Plugins001
 
             Assert.Equal(DialogResult.OK, dialog.DialogResult);
             Assert.Equal(new[] { "Hello", font, "16px", "#123456", "bold", "right", "alternate", "2" }, dialog.ReturnOfModify);
+        }
+
+        [Fact]
+        public void MarqueeDialog_OpensOnAFontSizeThatIsNotInTheList()
+        {
+            var dialog = new MarqueeDialog(new[] { "Hello", FontFamily.Families[0].Name, "13", "#123456", "", "left", "scroll", "2" });
+            dialog.Show();
+            Find<Button>(dialog, "btn_confirm").PerformClick();
+
+            Assert.Equal(DialogResult.OK, dialog.DialogResult);
         }
 
         [Fact]

@@ -99,6 +99,8 @@ namespace Elderel.Tests.Plugins001
         [Fact]
         public void TemplateDialog_ListsTheTemplatesOfItsSizeAndDeletesTheRowsWhoseFilesAreGone()
         {
+            // A row of another size stands before them in the table.
+            AddRow("Template", "EB_TEMPLATE_MANAGE", "TM", new Size(20, 10), "800*600");
             string present = AddRow("Template", "EB_TEMPLATE_MANAGE", "TM", new Size(20, 10), "640*480");
             string missing = AddRow("Template", "EB_TEMPLATE_MANAGE", "TM", null, "640*480");
             var dialog = new TemplateDialog(new Size(640, 480));

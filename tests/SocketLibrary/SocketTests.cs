@@ -115,6 +115,23 @@ namespace Elderel.Tests.SocketLibrary
         }
 
         [Fact]
+        public void AClientIsAcceptedAfterAnEarlierOneWasClosed()
+        {
+            SocketInfo first = Connect(out SocketClient client);
+            first.client.Close();
+            SocketInfo second = Connect(out client);
+            Assert.Contains(second, ClientList.RemoteClients);
+        }
+
+        [Fact]
+        public void FileHeaderNamesRoundTripThroughProtocolHelper()
+        {
+            Protocol back = new ProtocolHelper(new Protocol("File", "1", "R&D \"1\".mp4", "0", "M", "a<b", "1", "0").ToString()).GetProtocol();
+            Assert.Equal("R&D \"1\".mp4", back.FileName);
+            Assert.Equal("a<b", back.AsName);
+        }
+
+        [Fact]
         public void OrderTextRoundTripsThroughProtocolHelper()
         {
             OrderInfos order = new OrderInfos("a&amp;b <c> \"d\" |快|", OrderType.SendReceive, "Weibo", "Weibohi&u");

@@ -104,6 +104,17 @@ namespace Elderel.Tests.WeiboCollect
         }
 
         [Fact]
+        public void TheConnectionCheckAsksTheApiOfTheConfiguredWeibos()
+        {
+            ConfigHandle config = NewConfig();
+            config.Insert(User("alice", "ta", "sa"));
+            config.Insert(new ConfigHandle.STopic { Content = "新年", Weibo = "sina" });
+
+            Assert.Equal(new[] { "sina" }, config.WeiboTypes());
+            Assert.True(config.ConnectedToWeb());
+        }
+
+        [Fact]
         public void CirculateCollectStartsAtOnceAndStopHaltsIt()
         {
             ConfigHandle config = NewConfig();
