@@ -3,7 +3,7 @@ using System.ComponentModel;
 
 namespace Elderel.OnlineTV.GetOnlineTVXML {
     // The event data of the completed calls of the online TV web-service client, whose delegates
-    // are in __.cs.
+    // are in CompletedEventHandlers.cs.
 
     /// <remarks/>
     public partial class GetOnlineTvListCompletedEventArgs : AsyncCompletedEventArgs {

@@ -1,7 +1,0 @@
-namespace Elderel.Controls.Editor
-{
-    partial class EditorForm
-    {
-        
-    }
-}
