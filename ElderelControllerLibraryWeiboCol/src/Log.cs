@@ -97,11 +97,10 @@ namespace Elderel.ControllerLibrary.WeiboCollect
         private void CreatLog()
         {
             TextWriter sw = null;
-            System.Threading.ReaderWriterLock locker = m_writelocker;
 
             try
             {
-                locker.AcquireWriterLock(-1);
+                m_writelocker.AcquireWriterLock(-1);
                 if (!m_fileinfo.Directory.Exists)
                 {
                     m_fileinfo.Directory.Create();
@@ -122,17 +121,16 @@ namespace Elderel.ControllerLibrary.WeiboCollect
             }
             finally
             {
-                locker.ReleaseWriterLock();
+                m_writelocker.ReleaseWriterLock();
                 if (sw != null) sw.Close();
             }
         }
         public void WriteLog(string content)
         {
-            System.Threading.ReaderWriterLock locker = m_writelocker;
             TextWriter sw = null;
             try
             {
-                locker.AcquireWriterLock(-1);
+                m_writelocker.AcquireWriterLock(-1);
                 sw = TextWriter.Synchronized(m_fileinfo.AppendText());
                 // Each entry is preceded by a blank line and stamped with local time.
                 sw.Write("\r\n" + DateTime.Now.ToString() + ":" + content + "\r\n");
@@ -147,7 +145,7 @@ namespace Elderel.ControllerLibrary.WeiboCollect
             finally
             {
                 if (sw != null) sw.Close();
-                locker.ReleaseWriterLock();
+                m_writelocker.ReleaseWriterLock();
             }
         }
     }

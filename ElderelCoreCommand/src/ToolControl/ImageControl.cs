@@ -161,30 +161,20 @@ namespace ToolControl
                 try
                 {
                     // The stream is left open, as GDI+ expects the stream to stay open for the
-                    // life of the Image. The fallbacks below retry
-                    // with fewer checks, and the last one returns a clone of the input, so the
-                    // caller always gets a new image.
-                    Stream ms = new MemoryStream(srcBitmap);
-                    {
-                        return Image.FromStream(ms, true, true);
-                    }
+                    // life of the Image. The fallbacks below retry with fewer checks, and the last
+                    // one returns a clone of the input, so the caller always gets a new image.
+                    return Image.FromStream(new MemoryStream(srcBitmap), true, true);
                 }
                 catch {
                     try
                     {
-                        Stream ms = new MemoryStream(srcBitmap);
-                        {
-                            return Image.FromStream(ms, true);
-                        }
+                        return Image.FromStream(new MemoryStream(srcBitmap), true);
                     }
                     catch
                     {
                         try
                         {
-                            Stream ms = new MemoryStream(srcBitmap);
-                            {
-                                return Image.FromStream(ms);
-                            }
+                            return Image.FromStream(new MemoryStream(srcBitmap));
                         }
                         catch {
                             return image.Clone() as Image; 
