@@ -53,14 +53,7 @@ namespace BasicEditTemplate
         public static void BinarySerialize(Stream stream, object obj)
         {
             BinaryFormatter bf = new BinaryFormatter();
-            try
-            {
-                bf.Serialize(stream, obj);
-            }
-            catch
-            {
-                throw;
-            }
+            bf.Serialize(stream, obj);
         }
 
         /// <summary>
@@ -93,14 +86,7 @@ namespace BasicEditTemplate
         public static void SoapSerialize(Stream stream, object obj)
         {
             SoapFormatter sf = new SoapFormatter();
-            try
-            {
-                sf.Serialize(stream, obj);
-            }
-            catch
-            {
-                throw;
-            }
+            sf.Serialize(stream, obj);
         }
 
         /// <summary>
@@ -134,14 +120,7 @@ namespace BasicEditTemplate
         public static void XmlSerialize(Stream stream, Type type, object obj)
         {
             XmlSerializer sf = new XmlSerializer(type);
-            try
-            {
-                sf.Serialize(stream, obj);
-            }
-            catch
-            {
-                throw;
-            }
+            sf.Serialize(stream, obj);
         }
 
         /// <summary>
