@@ -127,22 +127,12 @@ namespace Elderel.Core.Command
             }
             catch (Exception ex)
             {
-                // Any failure, including a bad argument list, is swallowed. The local client is
-                // closed and the caller is not told.
-                if (myClientWeb != null)
-                {
-                    if (myClientWeb.Client != null)
-                    {
-                        if (myClientWeb.Client.Client != null)
-                            myClientWeb.Client.Client.Close();
-                        myClientWeb.Client.Close();
-
-                    }
-                    myClientWeb = null;
-                }
+                // Any failure, including a bad argument list, is swallowed and the caller is not
+                // told.
             }
             finally
             {
+                // The local client is closed whether or not the order went out.
                 if (myClientWeb != null)
                 {
                     if (myClientWeb.Client != null)
