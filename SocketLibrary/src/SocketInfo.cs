@@ -21,6 +21,7 @@ namespace SocketLibrary
         private int Len;                            //解包后包的真实数据
         private byte[] Full;                        // 全包数据
         private byte[] All;                        // 全包数据
+        private object writeLock = new object();    // 发送锁：数据包不可交错写入
 
         public event ReceiverProgressHandler OnProgress                     // 接收进度信息
         {
@@ -148,6 +149,7 @@ namespace SocketLibrary
             sends = b.GetFullBag(sends);
 
             //根据缓存长度分组发送
+            lock (writeLock)
             for (int point = 0; point < sends.Length; point += BufferSize)
             {
                 if (streamToClient == null)
@@ -227,6 +229,7 @@ namespace SocketLibrary
             FileStream fs = null;
             int CurrentNum = 0;
             byte[] buffer;                          // 发送数据块，不可占用接收缓存
+            Protocol protocol;                      // 发送协议，不可占用接收协议
             try
             {
                 #region 某个文件发送失败不影响其他文件发送
@@ -255,7 +258,10 @@ namespace SocketLibrary
                                 SendFilePath = filePath;
                             #region Send File
                             if (!File.Exists(SendFilePath))
-                                return;
+                            {
+                                CurrentNum++;
+                                continue;
+                            }
                             fs = new FileStream(SendFilePath, FileMode.Open, FileAccess.Read);
                             protocol = new Protocol("File", fs.Length.ToString(), fileName, FileIndex, MarkID, AsName, FilesInfo.Count.ToString(), CurrentNum.ToString());
                             SendString(protocol.ToString());
@@ -300,7 +306,8 @@ namespace SocketLibrary
                                 int readLen = fs.Read(buffer, 0, buffer.Length);
                                 //发送
                                 byte[] sends = b.GetFullBag(buffer);
-                                streamToClient.Write(sends, 0, sends.Length);
+                                lock (writeLock)
+                                    streamToClient.Write(sends, 0, sends.Length);
 
 
                                 fSendedSize += readLen;
@@ -434,7 +441,7 @@ namespace SocketLibrary
             {
                 if (protocol.SendType == MessageType.Message.ToString())
                 {
-                    fRecvString += System.Text.Encoding.Default.GetString(recvbuffer).Trim();
+                    fRecvString += System.Text.Encoding.Default.GetString(recvbuffer);
                     //最后判断字符串
                     if (fRecvString.Length == fFileLength)
                     {
@@ -458,7 +465,7 @@ namespace SocketLibrary
                 }
                 else if (protocol.SendType == MessageType.Reply.ToString())
                 {
-                    fRecvString += System.Text.Encoding.Default.GetString(recvbuffer).Trim();
+                    fRecvString += System.Text.Encoding.Default.GetString(recvbuffer);
                     if (fRecvString.Length == fFileLength)
                     {
                         if (fOnReceiverReplyEnd != null)
@@ -471,7 +478,7 @@ namespace SocketLibrary
                 }
                 else if (protocol.SendType == MessageType.Order.ToString())
                 {
-                    fRecvString += System.Text.Encoding.Default.GetString(recvbuffer).Trim();
+                    fRecvString += System.Text.Encoding.Default.GetString(recvbuffer);
                     if (fRecvString.Length == fFileLength)
                     {
                         if (fOnReceiverOrderEnd != null)

@@ -42,6 +42,10 @@ namespace Elderel.Tests.SocketLibrary
             client.Wapper.SendMessage(msg, MessageType.Message, "");
             Assert.True(done.WaitOne(5000));
             Assert.Equal(msg, got);
+            done.Reset();
+            client.Wapper.SendMessage(" edge\r\n", MessageType.Message, "");
+            Assert.True(done.WaitOne(5000));
+            Assert.Equal(" edge\r\n", got);
         }
 
         [Fact]
@@ -86,6 +90,50 @@ namespace Elderel.Tests.SocketLibrary
                 Environment.CurrentDirectory = old;
                 try { Directory.Delete(dir, true); } catch { }
             }
+        }
+
+        [Fact]
+        public void AMissingFileInTheBatchIsSkippedAndTheRestArrive()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "SocketTests" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string old = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                string src = Path.Combine(dir, "src.bin");
+                File.WriteAllBytes(src, new byte[100]);
+                SocketInfo server = Connect(out SocketClient client);
+                ManualResetEvent received = new ManualResetEvent(false);
+                server.OnReceiverFileEnd += (names, asName, markId) => received.Set();
+                client.Wapper.SendFile(new Dictionary<string, string> { { Path.Combine(dir, "gone.bin"), "0" }, { src, "0" } }, "M1", "AS1");
+                Assert.True(received.WaitOne(10000));
+                Assert.Equal(100, new FileInfo(Path.Combine(dir, "Project", "AS1", "src.bin")).Length);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = old;
+                try { Directory.Delete(dir, true); } catch { }
+            }
+        }
+
+        [Fact]
+        public void SendingFilesWhileAMessageArrivesKeepsTheMessage()
+        {
+            SocketInfo server = Connect(out SocketClient client);
+            string got = null;
+            ManualResetEvent done = new ManualResetEvent(false);
+            server.OnReceiverMessageEnd += (m, ip, port) => { got = m; done.Set(); };
+            Bag bag = new Bag();
+            NetworkStream stream = client.Client.GetStream();
+            byte[] head = bag.GetFullBag(Encoding.Default.GetBytes(new Protocol("Message", "5", "", "0", "", "", "0", "0").ToString()));
+            stream.Write(head, 0, head.Length);
+            Thread.Sleep(300);
+            server.SendFile(new Dictionary<string, string>(), "", "AS2");
+            byte[] body = bag.GetFullBag(Encoding.Default.GetBytes("hello"));
+            stream.Write(body, 0, body.Length);
+            Assert.True(done.WaitOne(5000));
+            Assert.Equal("hello", got);
         }
 
         [Fact]
