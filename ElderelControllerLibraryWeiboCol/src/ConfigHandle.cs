@@ -291,15 +291,15 @@ namespace Elderel.ControllerLibrary.WeiboCollect
         /// <returns>这个业务逻辑的配置文件中存储的ip</returns>
         public string GetIP()
         {
-            // Returns an empty string when there is no root or no ip attribute. Reads take no
-            // lock, but the rebuild on a failed load still locks.
+            // Returns an empty string when there is no root or no ip attribute. Reads load under
+            // the write lock, so they never see a file that a save has only half written.
             string ip = string.Empty;
 
             #region xml 
             XmlDocument doc = new XmlDocument();
             try
             {
-                doc.Load(_ConfigPath);
+                lock (lockWrite) doc.Load(_ConfigPath);
             }
             catch (Exception)
             {
@@ -373,7 +373,7 @@ namespace Elderel.ControllerLibrary.WeiboCollect
             XmlDocument doc = new XmlDocument();
             try
             {
-                doc.Load(_ConfigPath);
+                lock (lockWrite) doc.Load(_ConfigPath);
             }
             catch (Exception)
             {
@@ -440,7 +440,7 @@ namespace Elderel.ControllerLibrary.WeiboCollect
             XmlDocument doc = new XmlDocument();
             try
             {
-                doc.Load(_ConfigPath);
+                lock (lockWrite) doc.Load(_ConfigPath);
             }
             catch (Exception)
             {
@@ -635,7 +635,7 @@ namespace Elderel.ControllerLibrary.WeiboCollect
             XmlDocument doc = new XmlDocument();
             try
             {
-                doc.Load(_ConfigPath);
+                lock (lockWrite) doc.Load(_ConfigPath);
             }
             catch (Exception)
             {
@@ -674,7 +674,7 @@ namespace Elderel.ControllerLibrary.WeiboCollect
             XmlDocument doc = new XmlDocument();
             try
             {
-                doc.Load(_ConfigPath);
+                lock (lockWrite) doc.Load(_ConfigPath);
             }
             catch (Exception)
             {
@@ -926,7 +926,7 @@ namespace Elderel.ControllerLibrary.WeiboCollect
             XmlDocument doc = new XmlDocument();
             try
             {
-                doc.Load(_ConfigPath);
+                lock (lockWrite) doc.Load(_ConfigPath);
             }
             catch (Exception)
             {
@@ -959,7 +959,7 @@ namespace Elderel.ControllerLibrary.WeiboCollect
             XmlDocument doc = new XmlDocument();
             try
             {
-                doc.Load(_ConfigPath);
+                lock (lockWrite) doc.Load(_ConfigPath);
             }
             catch (Exception)
             {
@@ -1078,7 +1078,7 @@ namespace Elderel.ControllerLibrary.WeiboCollect
             XmlDocument doc = new XmlDocument();
             try
             {
-                doc.Load(_ConfigPath);
+                lock (lockWrite) doc.Load(_ConfigPath);
             }
             catch (Exception)
             {
@@ -1138,7 +1138,7 @@ namespace Elderel.ControllerLibrary.WeiboCollect
             XmlDocument doc = new XmlDocument();
             try
             {
-                doc.Load(_ConfigPath);
+                lock (lockWrite) doc.Load(_ConfigPath);
             }
             catch (Exception)
             {
@@ -1191,7 +1191,7 @@ namespace Elderel.ControllerLibrary.WeiboCollect
             XmlDocument doc = new XmlDocument();
             try
             {
-                doc.Load(_ConfigPath);
+                lock (lockWrite) doc.Load(_ConfigPath);
             }
             catch (Exception)
             {

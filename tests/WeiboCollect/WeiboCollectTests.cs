@@ -243,5 +243,18 @@ namespace Elderel.Tests.WeiboCollect
 
             Assert.Equal("bob", config.WeiboUser("sina").ScreenName);
         }
+
+        [Fact]
+        public void ReadingWhileAFlagIsSavedKeepsTheStoredTopics()
+        {
+            ConfigHandle config = WeiboCollectTests.NewConfig();
+            config.Insert(new ConfigHandle.STopic { Content = "新年", Weibo = "sina" });
+            config.Insert(WeiboCollectTests.User("alice", "ta", "sa"));
+            Thread saving = new Thread(() => { for (int i = 0; i < 200; i++) config.ChangeFlag("alice@mail.example", "sina"); });
+            saving.Start();
+            while (saving.IsAlive)
+                config.FlagUser("sina");
+            Assert.Single(ConfigHandle.STopic.ExistSTopics(), t => t.Content == "新年");
+        }
     }
 }
