@@ -562,7 +562,7 @@ namespace UpdateLibrary
                     {
                     }
                 }
-                this.noUpdate(true);
+                this.noUpdate(false);
             }
         }
 
