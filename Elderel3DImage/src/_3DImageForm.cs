@@ -181,7 +181,7 @@ namespace Elderel._3DImage
             this.lblWidth.Name = "lblWidth";
             this.lblWidth.Size = new System.Drawing.Size(48, 12);
             this.lblWidth.TabIndex = 6;
-            this.lblWidth.Text = Resource.wdHeight;
+            this.lblWidth.Text = Resource.wdWidth;
             this.lblWidth.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             // 
             // txtWidth

@@ -21,6 +21,7 @@ namespace Elderel.Tests.Plugins
             // What the resource panel hands on when three library images are picked.
             form.txtImagesSrc.Text = string.Join("*", images);
             MessageBoxes.Find<RadioButton>(form, "rbCustomize").Checked = true;
+            Assert.Equal(Elderel.ResourceLib.Resource.wdWidth, MessageBoxes.Find<Label>(form, "lblWidth").Text);
             MessageBoxes.Find<Button>(form, "btnSubmit").PerformClick();
 
             Assert.Equal(DialogResult.OK, form.DialogResult);
