@@ -52,7 +52,7 @@ namespace Elderel.controllerLibrary
         void colorPicker_ColorFilled(object sender, Controller.ColorFilledEvent e)
         {
             //第二个参数，是否颜色标志。false 分前景和背景色
-            Document.ExecCommand("BackColor", false, false);
+            Document.ExecCommand("BackColor", false, ColorTranslator.ToHtml(e.Color));
             CurrentWindow.PrintPreview(null, EditCommand.BgRemColor);
         }
         public override Elderel.Controller.CirculatesTarget.ETarget GetAegisTargets()
