@@ -105,7 +105,7 @@ namespace Elderel.Controls.Editor
         /// </summary>
         private void delInFont(object font, string type)
         {
-            setStyleValue(font, type, "");
+            ((HtmlElement)font).Style = "";
 
             HtmlElement font1 = font as HtmlElement;
             var children = font1.Children;
