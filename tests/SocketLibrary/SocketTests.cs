@@ -31,6 +31,24 @@ namespace Elderel.Tests.SocketLibrary
             return accepted;
         }
 
+        /// <summary>Runs the test with a new temporary folder as the current directory, where received files are saved.</summary>
+        private static void InTempDirectory(Action<string> test)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "SocketTests" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string old = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                test(dir);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = old;
+                try { Directory.Delete(dir, true); } catch { }
+            }
+        }
+
         [Fact]
         public void MessageArrivesWhole()
         {
@@ -51,11 +69,7 @@ namespace Elderel.Tests.SocketLibrary
         [Fact]
         public void FileArrivesWholeAndIsAcknowledged()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "SocketTests" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string old = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = dir;
-            try
+            InTempDirectory(dir =>
             {
                 byte[] data = new byte[25000];
                 new Random(1).NextBytes(data);
@@ -84,22 +98,13 @@ namespace Elderel.Tests.SocketLibrary
                     Assert.Equal(OrderType.Process, replies[0].OrderType);
                     Assert.All(replies, o => Assert.Equal("M1", o.MarkID));
                 }
-            }
-            finally
-            {
-                Environment.CurrentDirectory = old;
-                try { Directory.Delete(dir, true); } catch { }
-            }
+            });
         }
 
         [Fact]
         public void AMissingFileInTheBatchIsSkippedAndTheRestArrive()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "SocketTests" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string old = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = dir;
-            try
+            InTempDirectory(dir =>
             {
                 string src = Path.Combine(dir, "src.bin");
                 File.WriteAllBytes(src, new byte[100]);
@@ -109,12 +114,7 @@ namespace Elderel.Tests.SocketLibrary
                 client.Wapper.SendFile(new Dictionary<string, string> { { Path.Combine(dir, "gone.bin"), "0" }, { src, "0" } }, "M1", "AS1");
                 Assert.True(received.WaitOne(10000));
                 Assert.Equal(100, new FileInfo(Path.Combine(dir, "Project", "AS1", "src.bin")).Length);
-            }
-            finally
-            {
-                Environment.CurrentDirectory = old;
-                try { Directory.Delete(dir, true); } catch { }
-            }
+            });
         }
 
         [Fact]
